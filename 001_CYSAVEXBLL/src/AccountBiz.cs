@@ -3,7 +3,6 @@ using CYSAVEX.Common.Api;
 using CYSAVEX.Model;
 using CYSAVEX.Model.ApiRequestParam;
 using CYSAVEX.Model.ApiResponseParam;
-using CYSAVEX.Model.DataBaseModel;
 using CYSAVEX.Model.Enum;
 using CYSAVEX.MelvoTor.Model;
 using System.Collections.Generic;

@@ -1,11 +1,9 @@
 using CYSAVEX.Common;
 using CYSAVEX.Common.Api;
-using CYSAVEX.Common.Convert;
 using CYSAVEX.Common.WinCom;
 using CYSAVEX.Model;
 using CYSAVEX.Model.ApiRequestParam;
 using CYSAVEX.Model.ApiResponseParam;
-using CYSAVEX.Model.DataBaseModel;
 using CYSAVEX.Model.Enum;
 
 namespace CYSAVEX.BLL

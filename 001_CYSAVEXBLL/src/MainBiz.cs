@@ -4,7 +4,6 @@ using CYSAVEX.Common.WinCom;
 using CYSAVEX.Model;
 using CYSAVEX.Model.ApiRequestParam;
 using CYSAVEX.Model.ApiResponseParam;
-using CYSAVEX.Model.DataBaseModel;
 using CYSAVEX.Model.Enum;
 
 namespace CYSAVEX.BLL

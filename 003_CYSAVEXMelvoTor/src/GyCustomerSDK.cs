@@ -59,7 +59,67 @@ namespace CYSAVEX.MelvoTor
             return _gyCustSdk;
         }
 
+        /// <summary>
+        /// The open service request: the customer id it was created for, from CreateSucc until it
+        /// is cancelled, rejected, failed or disconnected; null when none is open.
+        /// </summary>
+        private static object _serviceRequest = null;
+
         #region ICustomerSDK接口
+        /// <summary>
+        /// Set by CustLogin and cleared by CustLogout.
+        /// </summary>
+        public bool IsLoggedIn { get; private set; }
+
+        public string UserName { get; private set; }
+
+        public object ServiceRequest
+        {
+            get { return _serviceRequest; }
+        }
+
+        /// <summary>
+        /// Name of the remote desktop session sent to the agent; empty when none is open.
+        /// </summary>
+        public string RDPSessionId { get; private set; } = string.Empty;
+
+        /// <summary>
+        /// A blank user name is refused through UserLogindFailed.
+        /// </summary>
+        public void CustLogin(string userName)
+        {
+            if (string.IsNullOrWhiteSpace(userName))
+            {
+                this._custParm.UserLogindFailed?.Invoke(this, new ErrorEventArgs("用户名为空"));
+                return;
+            }
+            UserName = userName;
+            IsLoggedIn = true;
+            this._custParm.UserLoggedIn?.Invoke(this, new EventArgs());
+        }
+
+        /// <summary>
+        /// Ends an open service request before logging out.
+        /// </summary>
+        public void CustLogout()
+        {
+            if (!IsLoggedIn)
+                return;
+            if (_serviceRequest != null)
+                DropServiceRequest();
+            IsLoggedIn = false;
+            UserName = null;
+            this._custParm.UserLoggedOut?.Invoke(this, new EventArgs());
+        }
+
+        /// <summary>
+        /// Answers the SDK version through GetVersionEvent.
+        /// </summary>
+        public void GetVersion()
+        {
+            this._custParm.GetVersionEvent?.Invoke(GetType().Assembly.GetName().Version.ToString(), new EventArgs());
+        }
+
         /// <summary>
         /// Only stores the parameter object. Nothing connects here.
         /// </summary>
@@ -131,6 +191,7 @@ namespace CYSAVEX.MelvoTor
                     }
                     // On success the caller gets CreateSucc and then Queuing, in that order, on
                     // the worker thread.
+                    _serviceRequest = _gyCustId;
                     this._custParm.ServiceRequestCreateSucc(_gyCustId, new EventArgs());
                     this._custParm.ServiceRequestQueuing(_gyCustId, new EventArgs());
                 }
@@ -159,6 +220,7 @@ namespace CYSAVEX.MelvoTor
             {
                 LogHelper.WriteParmLog(ex, "星辰取消服务请求排队失败", LogHelper.LogType.ERROR);
             }
+            _serviceRequest = null;
             this._custParm.ServiceRequestCancelled(_gyCustId, new EventArgs());
         }
         public void QuitServiceRequest()
@@ -231,6 +293,7 @@ namespace CYSAVEX.MelvoTor
                         // encoded address.
                         string rdAddress = HttpUtility.UrlDecode(rdObj.RdAddress);
                         rdObj.ClientSession = Convert.ToString(args.Data ?? "");
+                        RDPSessionId = rdObj.ClientSession;
                         MsgStandardModel msgObj = new MsgStandardModel();
                         msgObj.NotifyType = NotifyMsgType.RDPRequest;
                         msgObj.Sender = _gyCustId;
@@ -292,6 +355,7 @@ namespace CYSAVEX.MelvoTor
         }
         public void CancelRDPSupport()
         {
+            RDPSessionId = string.Empty;
             RdSdkHelper.RdpSupportCancelRequest();
         }
         /// <summary>
@@ -382,6 +446,7 @@ namespace CYSAVEX.MelvoTor
                         {
                             string rdAddress = HttpUtility.UrlDecode(rdObj.RdAddress);
                             rdObj.ClientSession = Convert.ToString(args.Data ?? "");
+                        RDPSessionId = rdObj.ClientSession;
                             // msgObj is captured by the callback and sent from there once the
                             // session is created.
                             msgObj.SendJsonContent = CommonTools.SerializeObjectJsonTo<SendRDModel>(rdObj);
@@ -409,6 +474,7 @@ namespace CYSAVEX.MelvoTor
                     throw new Exception("当前账号还未建立在线服务");
                 MsgStandardModel msgObj = new MsgStandardModel();
                 msgObj.NotifyType = NotifyMsgType.HangupRdpRequest;
+                RDPSessionId = string.Empty;
                 msgObj.Sender = _gyCustId;
                 msgObj.Receiver = _gAgentId;
                 MsgSdkHelper.SendMsg(msgObj.Receiver, msgObj);
@@ -450,6 +516,7 @@ namespace CYSAVEX.MelvoTor
                     case NotifyMsgType.ChatRejectRequest:
                         //聊天请求拒绝（坐席->客户）
                         MsgSdkHelper.AsyncQuit();
+                        _serviceRequest = null;
                         this._custParm.ServiceRequestRejected(sender, new EventArgs());
                         break;
                     case NotifyMsgType.ChatDisconnected:
@@ -481,11 +548,13 @@ namespace CYSAVEX.MelvoTor
                     case NotifyMsgType.RDPRejectRequest:
                         //桌面控制请求拒绝（坐席->客户）
                         RdSdkHelper.RdpSupportCancelRequest();
+                        RDPSessionId = string.Empty;
                         this._custParm.RDPSupportRejected(sender, new EventArgs());
                         break;
                     case NotifyMsgType.RDPDisconnected:
                         //桌面控制挂断（坐席->客户）
                         RdSdkHelper.RdpSupportCancelRequest();
+                        RDPSessionId = string.Empty;
                         this._custParm.RDPSupportDisconnected(sender, new EventArgs());
                         break;
                     case NotifyMsgType.PhoneRequest:
@@ -516,6 +585,7 @@ namespace CYSAVEX.MelvoTor
             try
             {
                 // Used both for the message service's quit event and for local drops.
+                _serviceRequest = null;
                 this._custParm.ServiceRequestDisconnected(sender, new EventArgs());
             }
             catch (Exception ex)
@@ -529,6 +599,7 @@ namespace CYSAVEX.MelvoTor
             try
             {
                 RdSdkHelper.RdpSupportCancelRequest();
+                RDPSessionId = string.Empty;
                 // true marks a customer-initiated attempt.
                 this._custParm.RDPSupportCreateFailed(_gyCustId, new DataEventArgs(true));
             }
@@ -543,6 +614,7 @@ namespace CYSAVEX.MelvoTor
             try
             {
                 RdSdkHelper.RdpSupportCancelRequest();
+                RDPSessionId = string.Empty;
                 // false marks an attempt made in answer to the agent.
                 this._custParm.RDPSupportCreateFailed(_gyCustId, new DataEventArgs(false));
             }

@@ -1,4 +1,4 @@
-using MvvmLight;
+using GalaSoft.MvvmLight;
 using CYSAVEX.Model.ApiResponseParam;
 using System;
 using System.Collections.ObjectModel;

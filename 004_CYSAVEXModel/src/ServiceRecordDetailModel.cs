@@ -1,5 +1,5 @@
 using CYSAVEX.Common;
-using MvvmLight;
+using GalaSoft.MvvmLight;
 using System;
 
 namespace CYSAVEX.Model

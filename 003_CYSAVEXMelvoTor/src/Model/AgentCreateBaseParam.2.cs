@@ -11,7 +11,7 @@ namespace CYSAVEX.MelvoTor.Model
     /// 坐席侧SDK基本参数
     /// </summary>
     [DataContract]
-    public sealed class AgentCreateBaseParam
+    public partial class AgentCreateBaseParam
     {
         /// <summary>
         /// 消息服务初始化参数（必填）

@@ -3,7 +3,7 @@ namespace CYSAVEX.MelvoTor.Model
     /// <summary>
     /// 座席端坐席创建参数基类
     /// </summary>
-    public class AgentCreateBaseParam
+    public partial class AgentCreateBaseParam
     {
     }
 }

@@ -7,7 +7,7 @@ namespace CYSAVEX.MelvoTor.Model
     /// 客户侧SDK基本参数
     /// </summary>
     [DataContract]
-    public sealed class CustomerCreateBaseParam
+    public partial class CustomerCreateBaseParam
     {
         /// <summary>
         /// 绑定事件（必填）

@@ -3,7 +3,7 @@ namespace CYSAVEX.MelvoTor.Model
     /// <summary>
     /// 客户端客户创建参数基类
     /// </summary>
-    public class CustomerCreateBaseParam
+    public partial class CustomerCreateBaseParam
     {
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace CYSAVEX.Model.ApiResponseParam
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace CYSAVEX.Model.ApiResponseParam
 {

@@ -1,0 +1,62 @@
+// Part of the server stand-in (see ServerHost.cs): the pages a browser opens (the WeChat
+// sign-in page stands in for the WeChat QR sign-in service) and the file storage.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Web;
+
+namespace CYSAVEX.ServerStub
+{
+    public partial class ServerHost
+    {
+        private readonly Dictionary<string, byte[]> objects = new Dictionary<string, byte[]>();
+        private readonly HashSet<string> storageTokens = new HashSet<string>();
+
+        private void HandlePage(HttpListenerContext context, string path)
+        {
+            var query = context.Request.QueryString;
+            var response = context.Response;
+            string method = context.Request.HttpMethod;
+            if (path == "WeChat/Login")
+            {
+                Reply(response, 200, "text/html", "<html><head><meta charset=\"utf-8\"><title>微信登录</title></head><body>"
+                    + "<form action=\"/WeChat/Authorize\" method=\"get\"><input type=\"hidden\" name=\"redirect_uri\" value=\"" + HttpUtility.HtmlAttributeEncode(query["redirect_uri"]) + "\"/>"
+                    + "微信号：<input name=\"openid\" value=\"wx-demo\"/> <button type=\"submit\">确认登录</button></form></body></html>");
+            }
+            else if (path == "WeChat/Authorize" && !string.IsNullOrWhiteSpace(query["openid"]) && !string.IsNullOrWhiteSpace(query["redirect_uri"]))
+            {
+                string code = NewId();
+                lock (Data) weChatCodes[code] = query["openid"];
+                string redirect = query["redirect_uri"];
+                response.Redirect(redirect + (redirect.Contains("?") ? "&" : "?") + "code=" + code);
+                response.Close();
+            }
+            else if (path.StartsWith("oss/") && method == "PUT")
+            {
+                bool allowed;
+                lock (Data) allowed = storageTokens.Contains(context.Request.Headers["x-oss-security-token"] ?? "");
+                if (!allowed)
+                {
+                    Reply(response, 403, "text/plain", "AccessDenied");
+                    return;
+                }
+                var data = new MemoryStream();
+                context.Request.InputStream.CopyTo(data);
+                lock (Data) objects[Uri.UnescapeDataString(path.Substring(4))] = data.ToArray();
+                Reply(response, 200, "text/plain", "");
+            }
+            else if (path.StartsWith("oss/") && method == "GET")
+            {
+                byte[] data;
+                lock (Data) objects.TryGetValue(Uri.UnescapeDataString(path.Substring(4)), out data);
+                if (data == null)
+                    Reply(response, 404, "text/plain", "NoSuchKey");
+                else
+                    Reply(response, 200, "application/octet-stream", data);
+            }
+            else
+                Reply(response, 404, "text/plain", "not found: " + path);
+        }
+    }
+}
