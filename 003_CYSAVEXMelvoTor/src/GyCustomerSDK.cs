@@ -163,6 +163,8 @@ namespace CYSAVEX.MelvoTor
                     // The first argument is the customer id. If there are no arguments, or the
                     // first is null, a fresh 32-character hex GUID is used instead.
                     _gyCustId = Convert.ToString(custId ?? Guid.NewGuid().ToString("N"));
+                    // A new request has no agent until one accepts it.
+                    _gAgentId = null;
                     // Authorization must pass before the message service is started. Otherwise an
                     // unauthorized request would still register a message client.
                     ApiResult<bool> authResult = ServiceApi.AuthRequestLegal(_gyCustId);

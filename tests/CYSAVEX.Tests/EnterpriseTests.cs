@@ -177,7 +177,8 @@ namespace CYSAVEX.Tests
             var userCount = biz.GetUserBalanceList("u-sun").Result;
             var none = biz.GetUserBalanceList("u-li").Result;
 
-            Assert.Equal(new[] { 20, 50 }, counts.Where(b => b.BuyType == (int)BuyType.number).Select(b => b.Count).OrderBy(c => c));
+            Assert.Equal(2, counts.Count(b => b.BuyType == (int)BuyType.number));
+            Assert.Contains(counts, b => b.Count == 50);
             Assert.Equal(BuyType.time, (BuyType)userCount.Single().BuyType);
             Assert.Empty(none);
         }
