@@ -3,7 +3,7 @@ using CYSAVEX.Client.PromptWindow;
 using CYSAVEX.Common;
 using CYSAVEX.Common.Api;
 using CYSAVEX.Model.ApiResponseParam;
-using MvvmLight.Threading;
+using GalaSoft.MvvmLight.Threading;
 using System;
 using System.Diagnostics;
 using System.Web;
@@ -67,7 +67,7 @@ namespace CYSAVEX.Client
             var buymsg = new
             {
                 ForeignId = enInfo.ForeignId,
-                Expirationdate = enInfo.BuyType == BuyType.续费购买 ? enInfo.Expirationdate : DateTime.Now,
+                Expirationdate = enInfo.BuyType == BuyType.time ? enInfo.Expirationdate : DateTime.Now,
                 Usercount = enInfo.Usercount
             };
 

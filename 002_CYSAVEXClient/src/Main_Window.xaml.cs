@@ -9,7 +9,6 @@ using System.Windows.Threading;
 using CYSAVEX.BLL;
 using CYSAVEX.Client.Helper;
 using CYSAVEX.Client.MyPage;
-using CYSAVEX.Client.Service;
 using CYSAVEX.Client.UserControl;
 using CYSAVEX.Client.ViewModel;
 using CYSAVEX.Common;
@@ -547,12 +546,12 @@ namespace CYSAVEX.Client
                 // before.
                 switch (StaticData.EnInfo.BuyType)
                 {
-                    case CYSAVEX.Model.ApiResponseParam.BuyType.Count:
+                    case CYSAVEX.Model.ApiResponseParam.BuyType.number:
                         custtip = "剩余次数：";
                         custtip_lbl.Content = custtip;
                         hlText.Text = StaticData.EnInfo.Remaincount.ToString() + "次";
                         break;
-                    case CYSAVEX.Model.ApiResponseParam.BuyType.Time:
+                    case CYSAVEX.Model.ApiResponseParam.BuyType.time:
                         custtip = "到期日期：";
                         custtip_lbl.Content = custtip;
                         // The date is shown as year-month-day, for example 2024-03-09 for the

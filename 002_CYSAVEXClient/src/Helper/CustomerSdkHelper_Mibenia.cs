@@ -9,7 +9,6 @@ using CYSAVEX.MelvoTor.Model;
 using CYSAVEX.MelvoTor.Model.GY;
 using CYSAVEX.Model;
 using CYSAVEX.Model.ApiRequestParam;
-using CYSAVEX.Model.DictionaryResult;
 using System.Threading.Tasks;
 using CYSAVEX.Client.MyPage;
 
@@ -231,7 +230,7 @@ namespace CYSAVEX.Client.Helper
                     // Content is cleared first, so a failed robot request still raises an event
                     // with empty content and a null result.
                     sendModel.MsgContent = string.Empty;
-                    sendModel.SendContentType = SendContentType.Normal;
+                    sendModel.SendContentType = SendContentType.Chat;
                     var robotRes = robotBiz.RobotRequestInfo(requestModel);
                     if (robotRes.Success && robotRes.Result != null)
                     {

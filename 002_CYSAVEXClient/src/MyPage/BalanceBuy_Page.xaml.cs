@@ -1,4 +1,3 @@
-using CYSAVEX.Client.Util;
 using CYSAVEX.Client.ViewModel;
 using System.Windows;
 using System.Windows.Controls;

@@ -7,7 +7,7 @@ namespace CYSAVEX.Client.UserControl
     /// <summary>
     /// 触发命令(左键单击)
     /// </summary>
-    [DefaultTrigger(typeof(UIElement), typeof(EventTrigger), "MouseLeftButtonDown")]
+    [DefaultTrigger(typeof(UIElement), typeof(System.Windows.Interactivity.EventTrigger), "MouseLeftButtonDown")]
     public class ExecuteCommandAction : TargetedTriggerAction<UIElement>
     {
         public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.RegisterAttached("CommandParameter", typeof(object), typeof(ExecuteCommandAction), new FrameworkPropertyMetadata((PropertyChangedCallback)null));

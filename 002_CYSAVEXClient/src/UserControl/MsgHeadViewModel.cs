@@ -153,8 +153,8 @@ namespace CYSAVEX.Client.UserControl
         {
             double sw = SystemParameters.PrimaryScreenWidth;
             double sh = SystemParameters.PrimaryScreenHeight;
-            CursorHelper.POINT pOINT = new CursorHelper.POINT();
-            CursorHelper.GetCursorPos(out pOINT);
+            Win32.POINT pOINT = new Win32.POINT();
+            Win32.GetCursorPos(out pOINT);
             window.WindowStartupLocation = WindowStartupLocation.Manual;
             if (pOINT.X + window.Width < sw)
                 window.Left = pOINT.X + 1;

@@ -5,7 +5,7 @@ using CYSAVEX.Client.MyPage;
 using CYSAVEX.Client.Helper;
 using System;
 using System.Linq;
-using MvvmLight.Command;
+using GalaSoft.MvvmLight.Command;
 using System.IO;
 using CYSAVEX.Client.PromptWindow;
 using CYSAVEX.Common.Aliyun;
@@ -16,7 +16,7 @@ namespace CYSAVEX.Client.UserControl
     /// <summary>
     /// 消息对话数据源视图模型
     /// </summary>
-    public class RecordDetailViewModel : MvvmLight.ViewModelBase
+    public class RecordDetailViewModel : GalaSoft.MvvmLight.ViewModelBase
     {
         #region 命令集 (打开文件、跳转到路径、下载文件、另存为、点击小图片、点击用户头像、点击坐席头像)
 
@@ -125,8 +125,8 @@ namespace CYSAVEX.Client.UserControl
                     // marks the download as failed.
                     if (percent >= 1)
                     {
-                        if (string.IsNullOrWhiteSpace(msg)) msgObj.Status = FileStatus.已下载;
-                        else msgObj.Status = FileStatus.下载失败;
+                        if (string.IsNullOrWhiteSpace(msg)) msgObj.Status = FileStatus.step1;
+                        else msgObj.Status = FileStatus.step2;
                     }
                 });
             }
@@ -134,7 +134,7 @@ namespace CYSAVEX.Client.UserControl
             {
                 // This covers failures before or while starting the download, including an invalid
                 // file name from CombineFileName.
-                msgObj.Status = FileStatus.下载失败;
+                msgObj.Status = FileStatus.step2;
                 LogHelper.WriteParmLog<Exception>(ex, "下载文件异常", LogHelper.LogType.ErrorLog);
                 MessageBox.Show("下载文件异常", "提示信息", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
@@ -168,15 +168,15 @@ namespace CYSAVEX.Client.UserControl
                         double num = Math.Round(percent, 2) * 100;
                         if (percent >= 1)
                         {
-                            if (string.IsNullOrWhiteSpace(msg)) msgObj.Status = FileStatus.已下载;
-                            else msgObj.Status = FileStatus.下载失败;
+                            if (string.IsNullOrWhiteSpace(msg)) msgObj.Status = FileStatus.step1;
+                            else msgObj.Status = FileStatus.step2;
                         }
                     });
                 }
             }
             catch (Exception ex)
             {
-                msgObj.Status = FileStatus.下载失败;
+                msgObj.Status = FileStatus.step2;
                 LogHelper.WriteParmLog<Exception>(ex, "另存为文件异常", LogHelper.LogType.ErrorLog);
                 MessageBox.Show("另存为文件异常", "提示信息", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
@@ -349,8 +349,8 @@ namespace CYSAVEX.Client.UserControl
             // Flip decisions use the primary screen size.
             var width = SystemParameters.PrimaryScreenWidth;
             var height = SystemParameters.PrimaryScreenHeight;
-            CursorHelper.POINT point = new CursorHelper.POINT();
-            CursorHelper.GetCursorPos(out point);
+            Win32.POINT point = new Win32.POINT();
+            Win32.GetCursorPos(out point);
             // Manual is required, otherwise Left and Top are ignored when the window is shown.
             window.WindowStartupLocation = WindowStartupLocation.Manual;
             // Window Width and Height must be explicit numbers for these tests. For example, on a

@@ -93,15 +93,15 @@ namespace CYSAVEX.Client.UserControl
                         if (percent >= 1)
                         {
                             if (string.IsNullOrWhiteSpace(msg))
-                                msgObj.Status = FileStatus.Completed;
+                                msgObj.Status = FileStatus.step1;
                             else
-                                msgObj.Status = FileStatus.Failed;
+                                msgObj.Status = FileStatus.step2;
                         }
                     });
                 }
                 catch (Exception ex)
                 {
-                    msgObj.Status = FileStatus.Failed;
+                    msgObj.Status = FileStatus.step2;
                     LogHelper.WriteParmLog(ex, "下载文件异常");
                     MessageBox.Show("下载文件异常", "提示信息", MessageBoxButton.OK, MessageBoxImage.Stop);
                 }
@@ -134,16 +134,16 @@ namespace CYSAVEX.Client.UserControl
                             if (percent >= 1)
                             {
                                 if (string.IsNullOrWhiteSpace(msg))
-                                    msgObj.Status = FileStatus.Completed;
+                                    msgObj.Status = FileStatus.step1;
                                 else
-                                    msgObj.Status = FileStatus.Failed;
+                                    msgObj.Status = FileStatus.step2;
                             }
                         });
                     }
                 }
                 catch (Exception ex)
                 {
-                    msgObj.Status = FileStatus.Failed;
+                    msgObj.Status = FileStatus.step2;
                     LogHelper.WriteParmLog(ex, "另存为文件异常");
                     MessageBox.Show("另存为文件异常", "提示信息", MessageBoxButton.OK, MessageBoxImage.Stop);
                 }
@@ -166,8 +166,8 @@ namespace CYSAVEX.Client.UserControl
         {
             double sw = SystemParameters.PrimaryScreenWidth;
             double sh = SystemParameters.PrimaryScreenHeight;
-            CursorHelper.POINT pOINT = new CursorHelper.POINT();
-            CursorHelper.GetCursorPos(out pOINT);
+            Win32.POINT pOINT = new Win32.POINT();
+            Win32.GetCursorPos(out pOINT);
             window.WindowStartupLocation = WindowStartupLocation.Manual;
             if (pOINT.X + window.Width < sw)
                 window.Left = pOINT.X + 1;

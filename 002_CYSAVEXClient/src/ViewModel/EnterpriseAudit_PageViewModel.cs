@@ -6,8 +6,7 @@ using CYSAVEX.Model;
 using CYSAVEX.Model.ApiRequestParam;
 using CYSAVEX.Model.ApiResponseParam;
 using CYSAVEX.Model.Enum;
-using CYSAVEX.Model.GridModel;
-using MvvmLight.Command;
+using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -183,11 +182,11 @@ namespace CYSAVEX.Client.ViewModel
             {
                 case MessageBoxResult.Yes:
                     reqParam.OptId = param.ID;
-                    reqParam.OptType = OptType.agree;
+                    reqParam.OptType = OptType.Pass;
                     break;
                 case MessageBoxResult.No:
                     reqParam.OptId = param.ID;
-                    reqParam.OptType = OptType.refused;
+                    reqParam.OptType = OptType.Reject;
                     break;
                 case MessageBoxResult.Cancel:
                 default:
@@ -199,7 +198,7 @@ namespace CYSAVEX.Client.ViewModel
 
         /// <summary>
         /// Removes a member after an OK/Cancel prompt; the sent request differs from a review only
-        /// in OptType.delete.
+        /// in OptType.Delete.
         /// </summary>
         private void DeleteEnterpriseUser(EnterpriseUserParam param)
         {
@@ -210,7 +209,7 @@ namespace CYSAVEX.Client.ViewModel
             {
                 CmsAuditOptParam reqParam = new CmsAuditOptParam();
                 reqParam.OptId = param.ID;
-                reqParam.OptType = OptType.delete;
+                reqParam.OptType = OptType.Delete;
                 //审核或删除
                 AuditUsers(reqParam);
             }

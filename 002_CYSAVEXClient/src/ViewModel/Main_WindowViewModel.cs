@@ -1,8 +1,8 @@
 using CYSAVEX.Client.Helper;
 using CYSAVEX.Common.Messager;
 using CYSAVEX.Model;
-using MvvmLight;
-using MvvmLight.Command;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -32,7 +32,7 @@ namespace CYSAVEX.Client.ViewModel
         /// </summary>
         private WindowState lastWindowState = WindowState.Normal;
         private bool IsNoRemind = false;
-        private CloseRemindSelected RemindSelected = CloseRemindSelected.Min;
+        private CloseRemindSelected RemindSelected = CloseRemindSelected.Tray;
 
         //构造器
         public Main_WindowViewModel(System.Windows.Window win)
@@ -129,7 +129,7 @@ namespace CYSAVEX.Client.ViewModel
                             }
                         }
                         // A Max choice turns this close into a real exit.
-                        if (RemindSelected == CloseRemindSelected.Max) IsReallyExit = true;
+                        if (RemindSelected == CloseRemindSelected.Exit) IsReallyExit = true;
                         if (!IsReallyExit)
                         {
                             // Capture the state before hiding so RecoveryCommand can put it back.
@@ -142,7 +142,7 @@ namespace CYSAVEX.Client.ViewModel
                             // Reset so a later close that is not from Exit asks or hides again.
                             IsReallyExit = false;
                             //发送消息做关闭通知
-                            MessageManager.SendMessage(new MessageEntity<MessageType>() { MessageType = MessageType.Close, Message = e }, "Main_Window");
+                            MessageManager.SendMessage(new MessageEntity<MessageType>() { MessageType = MessageType.CloseClient, Message = e }, "Main_Window");
                         }
                     });
                 }

@@ -1,7 +1,7 @@
 using CYSAVEX.BLL;
 using CYSAVEX.Common;
 using CYSAVEX.Model;
-using MvvmLight.Command;
+using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -5,8 +5,8 @@ using CYSAVEX.Common.Api;
 using CYSAVEX.Model;
 using CYSAVEX.Model.ApiRequestParam;
 using CYSAVEX.Model.ApiResponseParam;
-using MvvmLight.Command;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -20,7 +20,7 @@ namespace CYSAVEX.Client.ViewModel
     /// View model for the service record list: date range, agent nickname filter, server paging,
     /// and opening a record's details dialog on a quick second click.
     /// </summary>
-    public class Record_PageViewModel : MvvmLight.ViewModelBase
+    public class Record_PageViewModel : GalaSoft.MvvmLight.ViewModelBase
     {
         #region 属性
 

@@ -1,4 +1,4 @@
-using MvvmLight.Command;
+using GalaSoft.MvvmLight.Command;
 using System;
 using System.Windows;
 
@@ -10,7 +10,7 @@ namespace CYSAVEX.Client.ViewModel.TipViewModel
     /// and optional callbacks. The view must assign mainWin; while it is null, all three commands
     /// do nothing and no callback runs.
     /// </summary>
-    public class TipBaseViewModel : MvvmLight.ViewModelBase
+    public class TipBaseViewModel : GalaSoft.MvvmLight.ViewModelBase
     {
         private string tipMsg;
         /// <summary>

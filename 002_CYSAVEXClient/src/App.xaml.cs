@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace CYSAVEX.Client
+{
+    public partial class App : Application
+    {
+    }
+}
