@@ -170,11 +170,11 @@ namespace CYSAVEX.Tests
                 agent.Send("u-zhang", NotifyMsgType.PhoneRequest);
                 events.WaitFor("PhoneSupportRequested");
                 sdk.ResponsePhoneSupport(false, "13800000001");
+                agent.Next(NotifyMsgType.PhoneRejectRequest);
                 sdk.ClosePhoneSupport();
+                agent.Next(NotifyMsgType.HangupPhoneRequest);
 
                 Assert.Contains("13800000001", request.SendJsonContent);
-                agent.Next(NotifyMsgType.PhoneRejectRequest);
-                agent.Next(NotifyMsgType.HangupPhoneRequest);
                 agent.Send("u-zhang", NotifyMsgType.ChatDisconnected);
                 events.WaitFor("ServiceRequestDisconnected");
             }
