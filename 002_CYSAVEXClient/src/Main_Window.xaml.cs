@@ -323,6 +323,7 @@ namespace CYSAVEX.Client
         /// </summary>
         private void onlinepay_btn_Click(object sender, RoutedEventArgs e)
         {
+            OpenChange();
         }
         /// <summary>
         /// 设置菜单按钮调用此方法
