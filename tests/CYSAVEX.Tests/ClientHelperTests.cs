@@ -97,6 +97,28 @@ namespace CYSAVEX.Tests
             File.Delete(path);
         }
 
+        [Fact]
+        public void AnUploadedFileDownloadsWithTheSameBytes()
+        {
+            StaticData.LoginUser = ServerFixture.SignIn("wx-zhang");
+            string local = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            var bytes = new byte[200000];
+            new Random(7).NextBytes(bytes);
+            File.WriteAllBytes(local, bytes);
+            string copy = local + ".copy";
+            var progress = new List<double>();
+
+            string ossFileName = DialogueAsyncFunc.UploadFile_Func(local);
+            DownloadFile.Download(copy, DialogueAsyncFunc.GetFileOssUrl_Func(ossFileName), (percent, speed, msg) => progress.Add(percent));
+
+            Assert.StartsWith("client/u-zhang/", ossFileName);
+            Assert.Equal(bytes, File.ReadAllBytes(copy));
+            Assert.Equal(1, progress[progress.Count - 1]);
+            Assert.True(progress.Count > 1);
+            File.Delete(local);
+            File.Delete(copy);
+        }
+
         private static string SendApiUrl(string path)
         {
             return CYSAVEX.Common.Api.SendApi.ApiUrl + path;

@@ -1,5 +1,9 @@
+using System;
+using System.IO;
 using CYSAVEX.BLL;
+using CYSAVEX.Common.Aliyun;
 using CYSAVEX.Common.Api;
+using CYSAVEX.Model.ApiRequestParam;
 using CYSAVEX.Model.ApiResponseParam;
 
 namespace CYSAVEX.Client.Async
@@ -36,8 +40,21 @@ namespace CYSAVEX.Client.Async
         {
             var ret = new MainBiz().GetFileOssUrl(new RequestParam(ossFileName));
             if (!ret.Success)
-                throw new System.Exception(ret.Message);
+                throw new Exception(ret.Message);
             return ret.Result;
+        }
+
+        /// <summary>
+        /// 用临时授权把本地文件上传到文件存储，返回存储的文件名；失败时抛出异常
+        /// </summary>
+        public static string UploadFile_Func(string localPath)
+        {
+            var sts = new MainBiz().GetSTS(new BucketParam());
+            if (!sts.Success)
+                throw new Exception(sts.Message);
+            string ossFileName = "client/" + StaticData.LoginUser.Id + "/" + Guid.NewGuid().ToString("N") + Path.GetExtension(localPath);
+            OssHelper.PutObject(sts.Result.EndPoint, sts.Result.BucketName, sts.Result.AccessKeyID, sts.Result.AccessKeySecret, sts.Result.SecurityToken, ossFileName, localPath);
+            return ossFileName;
         }
     }
 }
