@@ -1,10 +1,15 @@
 // Part of the server stand-in (see ServerHost.cs): the pages a browser opens (the WeChat
-// sign-in page stands in for the WeChat QR sign-in service) and the file storage.
+// sign-in page stands in for the WeChat QR sign-in service; the renew page stands in for the
+// billing service: it shows the order and answers unpaid, and no balance changes through it)
+// and the file storage.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Security.Cryptography;
+using System.Text;
 using System.Web;
+using Newtonsoft.Json.Linq;
 
 namespace CYSAVEX.ServerStub
 {
@@ -32,6 +37,18 @@ namespace CYSAVEX.ServerStub
                 response.Redirect(redirect + (redirect.Contains("?") ? "&" : "?") + "code=" + code);
                 response.Close();
             }
+            else if (path == "Customer/CysavexRenew")
+            {
+                JObject order;
+                try { order = JObject.Parse(Decrypt(query["param"])); }
+                catch { order = null; }
+                if (order == null)
+                    Reply(response, 400, "text/html", "<html><body>订单参数错误</body></html>");
+                else
+                    Reply(response, 200, "text/html", "<html><head><meta charset=\"utf-8\"><title>续费</title></head><body><h3>续费订单</h3>"
+                        + "<p>客户：" + HttpUtility.HtmlEncode((string)order["ForeignId"]) + "</p><p>到期日期：" + HttpUtility.HtmlEncode((string)order["Expirationdate"])
+                        + "</p><p>用户数：" + HttpUtility.HtmlEncode((string)order["Usercount"]) + "</p><p>支付状态：未支付</p></body></html>");
+            }
             else if (path.StartsWith("oss/") && method == "PUT")
             {
                 bool allowed;
@@ -57,6 +74,20 @@ namespace CYSAVEX.ServerStub
             }
             else
                 Reply(response, 404, "text/plain", "not found: " + path);
+        }
+
+        /// <summary>
+        /// The renew page's parameter, encrypted by the client's DESEncryptServer with the key
+        /// that both ends share.
+        /// </summary>
+        private static string Decrypt(string text)
+        {
+            using (var des = DES.Create())
+            {
+                des.Key = des.IV = Encoding.ASCII.GetBytes("CYSAVEX!");
+                byte[] data = Convert.FromBase64String(text);
+                return Encoding.UTF8.GetString(des.CreateDecryptor().TransformFinalBlock(data, 0, data.Length));
+            }
         }
     }
 }

@@ -119,6 +119,22 @@ namespace CYSAVEX.Tests
             File.Delete(copy);
         }
 
+        /// <summary>
+        /// The renew page reads the order that the client encrypts, and answers unpaid.
+        /// </summary>
+        [Fact]
+        public void TheRenewPageShowsTheEncryptedOrderUnpaid()
+        {
+            string param = DESEncryptServer.ParametEncryptMore(CommonTools.SerializeObjectJsonTo(new { ForeignId = "cust-demo", Expirationdate = DateTime.Now, Usercount = 5 }));
+
+            string page;
+            using (var client = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
+                page = client.DownloadString(SendApiUrl("/Customer/CysavexRenew?param=" + Uri.EscapeDataString(param)));
+
+            Assert.Contains("cust-demo", page);
+            Assert.Contains("未支付", page);
+        }
+
         private static string SendApiUrl(string path)
         {
             return CYSAVEX.Common.Api.SendApi.ApiUrl + path;

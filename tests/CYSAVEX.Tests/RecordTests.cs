@@ -54,7 +54,8 @@ namespace CYSAVEX.Tests
 
             Assert.Equal(4, page.DataSize);
             Assert.Equal(new[] { "d-1", "d-2", "d-3" }, page.PageData.Select(d => d.ServiceRecordDetailId));
-            Assert.Equal(MsgType.Receive, page.PageData[0].Redirection);
+            Assert.Equal(MsgType.Send, page.PageData[0].Redirection);
+            Assert.Equal(MsgType.Receive, page.PageData[1].Redirection);
             Assert.Equal("报错日志.txt", page.PageData[2].FileContent.FileNmme);
             Assert.Equal("d-4", rest.PageData.Single().ServiceRecordDetailId);
         }
