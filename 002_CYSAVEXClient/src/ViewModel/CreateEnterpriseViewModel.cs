@@ -685,7 +685,7 @@ namespace CYSAVEX.Client.ViewModel
         /// <summary>
         /// 创建企业窗口初始化命令
         /// </summary>
-        public RelayCommand CreateEnterpriseLoadedCommand { private get; set; }
+        public RelayCommand CreateEnterpriseLoadedCommand { get; set; }
 
         /// <summary>
         /// 关闭窗口
