@@ -24,35 +24,13 @@ namespace CYSAVEX.Tests
             ServerFixture.SignIn("wx-zhang");
         }
 
-        /// <summary>
-        /// A customer of u-zhang connected to the agent a-mei.
-        /// </summary>
-        private ICustomerSDK Connect(CustomerEvents events, AgentPeer agent)
-        {
-            string msg;
-            var sdk = GyCustomerSDK.CreateCustSDK();
-            sdk.CreateSDK(events.Param, out msg);
-            sdk.CreateServiceRequest("u-zhang");
-            events.WaitFor("ServiceRequestQueuing");
-            ServerFixture.AsAgent("agent-token-mei", QueueApi.ServiceReceptionApi);
-            agent.Send("u-zhang", NotifyMsgType.ChatAcceptRequest);
-            events.WaitFor("ServiceRequestConnected");
-            return sdk;
-        }
-
-        private static void Hangup(CustomerEvents events, AgentPeer agent)
-        {
-            agent.Send("u-zhang", NotifyMsgType.ChatDisconnected);
-            events.WaitFor("ServiceRequestDisconnected");
-        }
-
         [Fact]
         public void RemoteRequestsAndAnswersCarryTheDesktopSession()
         {
             using (var agent = new AgentPeer("a-mei", server.Host.Router.Port))
             {
                 var events = new CustomerEvents();
-                var sdk = Connect(events, agent);
+                var sdk = events.Connect(agent, "u-zhang", "agent-token-mei");
 
                 sdk.RequestRDPSupport();
                 var request = CommonTools.DeserializeJsonToObject<SendRDModel>(agent.Next(NotifyMsgType.RDPRequest).SendJsonContent);
@@ -75,7 +53,7 @@ namespace CYSAVEX.Tests
                 events.WaitFor("RDPSupportDisconnected");
                 sdk.CloseRdpSupport();
                 agent.Next(NotifyMsgType.HangupRdpRequest);
-                Hangup(events, agent);
+                events.Hangup(agent, "u-zhang");
             }
         }
 
@@ -86,7 +64,7 @@ namespace CYSAVEX.Tests
             using (var agent = new AgentPeer("a-mei", server.Host.Router.Port))
             {
                 var events = new CustomerEvents();
-                var sdk = Connect(events, agent);
+                var sdk = events.Connect(agent, "u-zhang", "agent-token-mei");
                 server.Host.Data["Rdp"]["key"] = "";
                 try
                 {
@@ -97,7 +75,7 @@ namespace CYSAVEX.Tests
                 {
                     server.Host.Data["Rdp"]["key"] = key;
                 }
-                Hangup(events, agent);
+                events.Hangup(agent, "u-zhang");
             }
         }
 
@@ -107,10 +85,7 @@ namespace CYSAVEX.Tests
             using (new AgentPeer("a-mei", server.Host.Router.Port))
             {
                 var events = new CustomerEvents();
-                string msg;
-                var sdk = GyCustomerSDK.CreateCustSDK();
-                sdk.CreateSDK(events.Param, out msg);
-                sdk.CreateServiceRequest("u-zhang");
+                var sdk = events.Request("u-zhang");
                 events.WaitFor("ServiceRequestQueuing");
 
                 sdk.RequestRDPSupport();

@@ -22,15 +22,6 @@ namespace CYSAVEX.Tests
             this.server = server;
         }
 
-        private static ICustomerSDK Request(CustomerEvents events, string userId)
-        {
-            string msg;
-            var sdk = GyCustomerSDK.CreateCustSDK();
-            Assert.True(sdk.CreateSDK(events.Param, out msg), msg);
-            sdk.CreateServiceRequest(userId);
-            return sdk;
-        }
-
         /// <summary>
         /// Request, queue, the agent takes the customer and accepts, chat both ways, the agent
         /// hangs up.
@@ -42,7 +33,7 @@ namespace CYSAVEX.Tests
             using (var agent = new AgentPeer("a-mei", server.Host.Router.Port))
             {
                 var events = new CustomerEvents();
-                var sdk = Request(events, "u-zhang");
+                var sdk = events.Request("u-zhang");
                 Assert.Equal("ServiceRequestCreateSucc", events.Next().Name);
                 Assert.Equal("ServiceRequestQueuing", events.Next().Name);
                 Assert.Equal("u-zhang", sdk.ServiceRequest);
@@ -81,11 +72,7 @@ namespace CYSAVEX.Tests
             using (var qiang = new AgentPeer("a-qiang", server.Host.Router.Port))
             {
                 var events = new CustomerEvents();
-                var sdk = Request(events, "u-zhang");
-                events.WaitFor("ServiceRequestQueuing");
-                ServerFixture.AsAgent("agent-token-mei", QueueApi.ServiceReceptionApi);
-                mei.Send("u-zhang", NotifyMsgType.ChatAcceptRequest);
-                events.WaitFor("ServiceRequestConnected");
+                var sdk = events.Connect(mei, "u-zhang", "agent-token-mei");
 
                 var moved = ServerFixture.AsAgent("agent-token-mei", () => QueueApi.TransToAgent(new TransferAgentReq { ClientUserId = "u-zhang", SeatId = "a-qiang" }));
                 mei.Send("u-zhang", NotifyMsgType.ServiceTransfer);
@@ -97,8 +84,7 @@ namespace CYSAVEX.Tests
                 Assert.True(moved.Result);
                 Assert.Equal("u-zhang", taken.Result.UserInfo.Id);
                 Assert.Equal("a-qiang", events.WaitFor("ServiceRequestConnected").Sender);
-                qiang.Send("u-zhang", NotifyMsgType.ChatDisconnected);
-                events.WaitFor("ServiceRequestDisconnected");
+                events.Hangup(qiang, "u-zhang");
             }
         }
 
@@ -109,7 +95,7 @@ namespace CYSAVEX.Tests
             using (new AgentPeer("a-mei", server.Host.Router.Port))
             {
                 var events = new CustomerEvents();
-                var sdk = Request(events, "u-wang");
+                var sdk = events.Request("u-wang");
                 events.WaitFor("ServiceRequestQueuing");
 
                 sdk.CancelServiceQueuing();
@@ -129,7 +115,7 @@ namespace CYSAVEX.Tests
             using (new AgentPeer("a-mei", server.Host.Router.Port))
             {
                 var events = new CustomerEvents();
-                Request(events, "u-li");
+                events.Request("u-li");
 
                 Assert.Equal("ServiceRequestCreateFailed", events.Next().Name);
                 Assert.False(ServiceApi.AuthRequestLegal("u-li").Result);
@@ -142,7 +128,7 @@ namespace CYSAVEX.Tests
             ServerFixture.SignIn("wx-zhang");
             var events = new CustomerEvents();
 
-            Request(events, "u-zhang");
+            events.Request("u-zhang");
 
             Assert.Equal("ServiceRequestNoSeats", events.Next().Name);
         }
@@ -157,11 +143,7 @@ namespace CYSAVEX.Tests
             using (var agent = new AgentPeer("a-mei", server.Host.Router.Port))
             {
                 var events = new CustomerEvents();
-                var sdk = Request(events, "u-zhang");
-                events.WaitFor("ServiceRequestQueuing");
-                ServerFixture.AsAgent("agent-token-mei", QueueApi.ServiceReceptionApi);
-                agent.Send("u-zhang", NotifyMsgType.ChatAcceptRequest);
-                events.WaitFor("ServiceRequestConnected");
+                var sdk = events.Connect(agent, "u-zhang", "agent-token-mei");
 
                 sdk.RequestPhoneSupport("13800000001");
                 var request = agent.Next(NotifyMsgType.PhoneRequest);
@@ -175,8 +157,7 @@ namespace CYSAVEX.Tests
                 agent.Next(NotifyMsgType.HangupPhoneRequest);
 
                 Assert.Contains("13800000001", request.SendJsonContent);
-                agent.Send("u-zhang", NotifyMsgType.ChatDisconnected);
-                events.WaitFor("ServiceRequestDisconnected");
+                events.Hangup(agent, "u-zhang");
             }
         }
 

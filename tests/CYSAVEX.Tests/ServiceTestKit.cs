@@ -3,6 +3,8 @@ using System.Collections.Concurrent;
 using System.Linq;
 using CYSAVEX.BLL;
 using CYSAVEX.Common;
+using CYSAVEX.MelvoTor;
+using CYSAVEX.MelvoTor.HttpRequest;
 using CYSAVEX.MelvoTor.Model.GY;
 using CYSAVEX.MelvoTor.Model.Msg;
 using CYSAVEX.TCPNetty.SDK;
@@ -44,6 +46,40 @@ namespace CYSAVEX.Tests
             Param.SdkPort = Convert.ToInt32(config.SdkPort);
             foreach (var prop in typeof(GyCustomerCreateParam).GetProperties().Where(p => typeof(Delegate).IsAssignableFrom(p.PropertyType)))
                 prop.SetValue(Param, Delegate.CreateDelegate(prop.PropertyType, new Recorder { Owner = this, Name = prop.Name }, typeof(Recorder).GetMethod("On")));
+        }
+
+        /// <summary>
+        /// Creates the customer SDK with this parameter and asks for a human service.
+        /// </summary>
+        public ICustomerSDK Request(string userId)
+        {
+            string msg;
+            var sdk = GyCustomerSDK.CreateCustSDK();
+            Assert.True(sdk.CreateSDK(Param, out msg), msg);
+            sdk.CreateServiceRequest(userId);
+            return sdk;
+        }
+
+        /// <summary>
+        /// A service of the user that the agent takes from the queue and accepts.
+        /// </summary>
+        public ICustomerSDK Connect(AgentPeer agent, string userId, string agentToken)
+        {
+            var sdk = Request(userId);
+            WaitFor("ServiceRequestQueuing");
+            ServerFixture.AsAgent(agentToken, QueueApi.ServiceReceptionApi);
+            agent.Send(userId, NotifyMsgType.ChatAcceptRequest);
+            WaitFor("ServiceRequestConnected");
+            return sdk;
+        }
+
+        /// <summary>
+        /// The agent ends the service.
+        /// </summary>
+        public void Hangup(AgentPeer agent, string userId)
+        {
+            agent.Send(userId, NotifyMsgType.ChatDisconnected);
+            WaitFor("ServiceRequestDisconnected");
         }
 
         /// <summary>
