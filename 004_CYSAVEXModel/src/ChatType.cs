@@ -108,7 +108,13 @@ namespace CYSAVEX.Model
         /// the lines keeps them.
         /// </summary>
         step0 = 0,
+        /// <summary>
+        /// 已下载（发出的文件即为本地文件）
+        /// </summary>
         step1 = 1,
+        /// <summary>
+        /// 下载或发送失败
+        /// </summary>
         step2 = 2,
         step3 = 3,
     }

@@ -131,36 +131,28 @@ namespace CYSAVEX.Tests
         [Fact]
         public void AnUnreachableServerGivesSuccessFalseWithItsMessage()
         {
-            string url = SendApi.ApiUrl;
-            SendApi.ApiUrl = "http://127.0.0.1:" + ServerFixture.FreePort();
-            try
-            {
-                var ret = new AccountBiz().GetAppConfigInfo();
-                Assert.False(ret.Success);
-                Assert.False(string.IsNullOrEmpty(ret.Message));
-                Assert.Equal(ret.Message, ret.RetMsg);
-            }
-            finally
-            {
-                SendApi.ApiUrl = url;
-            }
+            var ret = WithNoServer(() => new AccountBiz().GetAppConfigInfo());
+
+            Assert.False(ret.Success);
+            Assert.False(string.IsNullOrEmpty(ret.Message));
+            Assert.Equal(ret.Message, ret.RetMsg);
         }
 
         [Fact]
         public void GetClientInfoWithABlankIdMakesNoRequest()
         {
+            var ret = WithNoServer(() => new AccountBiz().GetClientInfo(" "));
+
+            Assert.False(ret.Success);
+            Assert.Equal("传入参数为空", ret.Message);
+        }
+
+        private static T WithNoServer<T>(Func<T> call)
+        {
             string url = SendApi.ApiUrl;
             SendApi.ApiUrl = "http://127.0.0.1:" + ServerFixture.FreePort();
-            try
-            {
-                var ret = new AccountBiz().GetClientInfo(" ");
-                Assert.False(ret.Success);
-                Assert.Equal("传入参数为空", ret.Message);
-            }
-            finally
-            {
-                SendApi.ApiUrl = url;
-            }
+            try { return call(); }
+            finally { SendApi.ApiUrl = url; }
         }
 
         /// <summary>

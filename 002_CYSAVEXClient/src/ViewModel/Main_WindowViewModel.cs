@@ -23,7 +23,7 @@ namespace CYSAVEX.Client.ViewModel
 
         public System.Windows.Window mainWin = null;
         /// <summary>
-        /// Set to true only by ExitCommand or a saved Max choice; a close with this false hides the
+        /// Set to true only by ExitCommand or a saved Exit choice; a close with this false hides the
         /// window instead.
         /// </summary>
         private bool IsReallyExit = false;  //判断是否真要关闭
@@ -128,7 +128,7 @@ namespace CYSAVEX.Client.ViewModel
                                 return;
                             }
                         }
-                        // A Max choice turns this close into a real exit.
+                        // An Exit choice turns this close into a real exit.
                         if (RemindSelected == CloseRemindSelected.Exit) IsReallyExit = true;
                         if (!IsReallyExit)
                         {
