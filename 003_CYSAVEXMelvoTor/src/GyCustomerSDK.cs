@@ -448,7 +448,7 @@ namespace CYSAVEX.MelvoTor
                         {
                             string rdAddress = HttpUtility.UrlDecode(rdObj.RdAddress);
                             rdObj.ClientSession = Convert.ToString(args.Data ?? "");
-                        RDPSessionId = rdObj.ClientSession;
+                            RDPSessionId = rdObj.ClientSession;
                             // msgObj is captured by the callback and sent from there once the
                             // session is created.
                             msgObj.SendJsonContent = CommonTools.SerializeObjectJsonTo<SendRDModel>(rdObj);
