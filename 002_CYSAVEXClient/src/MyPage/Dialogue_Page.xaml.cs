@@ -128,7 +128,7 @@ namespace CYSAVEX.Client.MyPage
         {
             var msg = (MessageEntity<MessageType>)obj;
             if (msg.MessageType == MessageType.ClickRecommendMsg && msg.Message != null)
-                SendText(msg.Message.ToString());
+                SendText(msg.Message.ToString(), false);
         }
 
         private void RunOnUI(Action action)
@@ -179,13 +179,13 @@ namespace CYSAVEX.Client.MyPage
         }
 
         /// <summary>
-        /// 文字消息：接通人工时发给坐席，否则问机器人
+        /// 文字消息：发给坐席，或问机器人
         /// </summary>
-        private void SendText(string text)
+        private void SendText(string text, bool toAgent)
         {
             AddMsg(new MsgModel { MsgType = MsgType.Send, MsgTitle = StaticData.LoginUser.Name, MsgContent = text, MsgTime = DateTime.Now });
             var sendModel = new SendContentModel(text) { MsgTitle = StaticData.LoginUser.Name };
-            CustomerSdkHelper_Mibenia.SendChatMessage(sendModel, state == ConnectState.Connected);
+            CustomerSdkHelper_Mibenia.SendChatMessage(sendModel, toAgent);
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace CYSAVEX.Client.MyPage
             }
             input_richtextbox.Document.Blocks.Clear();
             if (text.ToString().Trim().Length > 0)
-                SendText(text.ToString().Trim());
+                SendText(text.ToString().Trim(), state == ConnectState.Connected);
             foreach (var picture in pictures)
                 SendFile(picture, ContentType.Pic);
         }
