@@ -31,24 +31,41 @@ namespace CYSAVEX.Client
 
         private void login_webbrowser_Navigating(object sender, NavigatingCancelEventArgs e)
         {
-            if (e.Uri == null || !e.Uri.AbsoluteUri.StartsWith(RedirectUri))
-                return;
-            e.Cancel = true;
+            e.Cancel = SignIn(e.Uri);
+        }
+
+        /// <summary>
+        /// The browser raises no Navigating for a redirect sent by the server; the redirect
+        /// shows up here instead.
+        /// </summary>
+        private void login_webbrowser_Navigated(object sender, NavigationEventArgs e)
+        {
+            SignIn(e.Uri);
+        }
+
+        /// <summary>
+        /// Signs in with the code of a redirect to RedirectUri; false for any other address.
+        /// </summary>
+        private bool SignIn(Uri uri)
+        {
+            if (uri == null || !uri.AbsoluteUri.StartsWith(RedirectUri))
+                return false;
             if (agree_chkbox.IsChecked != true)
             {
                 MessageBox.Show(this, "请先阅读并同意服务协议", "提示信息", MessageBoxButton.OK, MessageBoxImage.Information);
                 Window_Loaded(this, null);
-                return;
+                return true;
             }
-            var ret = new LoginBiz().WeChatLogin(new LoginParam { WxCode = HttpUtility.ParseQueryString(e.Uri.Query)["code"], WxBind = true, IsAgreement = true });
+            var ret = new LoginBiz().WeChatLogin(new LoginParam { WxCode = HttpUtility.ParseQueryString(uri.Query)["code"], WxBind = true, IsAgreement = true });
             if (!ret.Success)
             {
                 MessageBox.Show(this, "登录失败：" + ret.Message, "提示信息", MessageBoxButton.OK, MessageBoxImage.Error);
                 Window_Loaded(this, null);
-                return;
+                return true;
             }
             LoginUser = ret.Result;
             DialogResult = true;
+            return true;
         }
 
         private void agreement_hl_Click(object sender, RoutedEventArgs e)
