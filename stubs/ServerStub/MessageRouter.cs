@@ -43,8 +43,7 @@ namespace CYSAVEX.ServerStub
             Port = port;
             this.heartbeatSeconds = heartbeatSeconds;
             listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            new Thread(Accept) { IsBackground = true }.Start();
+            ServerHost.Serve(listener, Serve);
             heartbeat = new Timer(_ => CheckHeartbeat(), null, heartbeatSeconds * 1000, heartbeatSeconds * 1000);
         }
 
@@ -59,17 +58,11 @@ namespace CYSAVEX.ServerStub
             listener.Stop();
         }
 
-        private void Accept()
+        private void Serve(TcpClient client)
         {
-            while (true)
-            {
-                TcpClient client;
-                try { client = listener.AcceptTcpClient(); }
-                catch { return; }
-                var stream = client.GetStream();
-                var conn = new Connection { Client = client, Writer = new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true } };
-                new Thread(() => Read(conn, new StreamReader(stream, Encoding.UTF8))) { IsBackground = true }.Start();
-            }
+            var stream = client.GetStream();
+            var conn = new Connection { Client = client, Writer = new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true } };
+            Read(conn, new StreamReader(stream, Encoding.UTF8));
         }
 
         private void Read(Connection conn, StreamReader reader)

@@ -26,8 +26,7 @@ namespace CYSAVEX.ServerStub
         {
             Port = port;
             listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            new Thread(Accept) { IsBackground = true }.Start();
+            ServerHost.Serve(listener, Serve);
         }
 
         /// <summary>
@@ -41,17 +40,6 @@ namespace CYSAVEX.ServerStub
                 foreach (var conn in connections)
                     conn.Value.Close();
                 connections.Clear();
-            }
-        }
-
-        private void Accept()
-        {
-            while (true)
-            {
-                TcpClient client;
-                try { client = listener.AcceptTcpClient(); }
-                catch { return; }
-                new Thread(() => Serve(client)) { IsBackground = true }.Start();
             }
         }
 

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -182,6 +183,24 @@ namespace CYSAVEX.ServerStub
             response.ContentLength64 = data.Length;
             response.OutputStream.Write(data, 0, data.Length);
             response.OutputStream.Close();
+        }
+
+        /// <summary>
+        /// Starts the listener and serves each client that connects on a thread of its own.
+        /// </summary>
+        public static void Serve(TcpListener listener, Action<TcpClient> serve)
+        {
+            listener.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    TcpClient client;
+                    try { client = listener.AcceptTcpClient(); }
+                    catch { return; }
+                    new Thread(() => serve(client)) { IsBackground = true }.Start();
+                }
+            }) { IsBackground = true }.Start();
         }
 
         #region data helpers
