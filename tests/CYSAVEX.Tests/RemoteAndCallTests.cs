@@ -5,7 +5,6 @@ using System.Web;
 using CYSAVEX.Common;
 using CYSAVEX.MelvoTor;
 using CYSAVEX.MelvoTor.Helper;
-using CYSAVEX.MelvoTor.HttpRequest;
 using CYSAVEX.MelvoTor.Model;
 using CYSAVEX.MelvoTor.Model.Call;
 using CYSAVEX.MelvoTor.Model.Msg;
