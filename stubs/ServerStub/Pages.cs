@@ -34,8 +34,10 @@ namespace CYSAVEX.ServerStub
                 string code = NewId();
                 lock (Data) weChatCodes[code] = query["openid"];
                 string redirect = query["redirect_uri"];
-                response.Redirect(redirect + (redirect.Contains("?") ? "&" : "?") + "code=" + code);
-                response.Close();
+                // Sent on by the page, not by a 302: the client's browser raises Navigating only
+                // for a navigation that a page starts.
+                Reply(response, 200, "text/html", "<html><head><meta http-equiv=\"refresh\" content=\"0;url="
+                    + HttpUtility.HtmlAttributeEncode(redirect + (redirect.Contains("?") ? "&" : "?") + "code=" + code) + "\"></head></html>");
             }
             else if (path == "Customer/CysavexRenew")
             {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
 using CYSAVEX.BLL;
@@ -162,9 +163,8 @@ namespace CYSAVEX.Tests
         private string AuthorizeCode(string openId)
         {
             var request = (HttpWebRequest)WebRequest.Create(server.Host.BaseUrl + "/WeChat/Authorize?openid=" + openId + "&redirect_uri=" + Uri.EscapeDataString("http://localhost/signin"));
-            request.AllowAutoRedirect = false;
-            using (var response = (HttpWebResponse)request.GetResponse())
-                return Regex.Match(response.Headers["Location"], "code=([0-9a-f]+)").Groups[1].Value;
+            using (var response = new StreamReader(request.GetResponse().GetResponseStream()))
+                return Regex.Match(response.ReadToEnd(), "code=([0-9a-f]+)").Groups[1].Value;
         }
     }
 }

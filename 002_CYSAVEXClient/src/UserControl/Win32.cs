@@ -45,6 +45,12 @@ namespace CYSAVEX.Client.UserControl
         internal static extern bool ClientToScreen(IntPtr hWnd, ref POINT lpPoint);
 
         /// <summary>
+        /// 鼠标的屏幕坐标
+        /// </summary>
+        [DllImport("user32.dll")]
+        internal static extern bool GetCursorPos(out POINT lpPoint);
+
+        /// <summary>
         /// 窗体移动
         /// </summary>
         /// <param name="hWnd"></param>
@@ -53,12 +59,6 @@ namespace CYSAVEX.Client.UserControl
         /// <param name="nWidth"></param>
         /// <param name="nHeight"></param>
         /// <param name="bRepaint"></param>
-        /// <summary>
-        /// 鼠标的屏幕坐标
-        /// </summary>
-        [DllImport("user32.dll")]
-        internal static extern bool GetCursorPos(out POINT lpPoint);
-
         [DllImport("user32.dll")]
         internal static extern bool MoveWindow(IntPtr hWnd, int X, int Y, int nWidth, int nHeight, bool bRepaint);
     }

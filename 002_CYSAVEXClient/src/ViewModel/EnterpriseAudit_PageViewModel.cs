@@ -291,8 +291,8 @@ namespace CYSAVEX.Client.ViewModel
             this.LstJoinEnterprise.AddRange(ListEnterprises.Where(m => m.IsManager == 0).ToList());
             foreach (var item in LstJoinEnterprise)
             {
-                // Compares with StaticData.EnInfo.Id, which must be set before this runs.
-                if (item.ID == StaticData.EnInfo.Id)
+                // Compares with StaticData.EnInfo.Id only when the user has a current enterprise.
+                if (StaticData.EnInfo != null && item.ID == StaticData.EnInfo.Id)
                 {
                     //当前登录加入的企业
                     item.CanQuit = false;
