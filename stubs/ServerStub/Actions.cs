@@ -14,6 +14,10 @@ namespace CYSAVEX.ServerStub
         private readonly Dictionary<string, string> robotSessions = new Dictionary<string, string>();
         private readonly List<string> queue = new List<string>();
         private readonly Dictionary<string, List<string>> transfers = new Dictionary<string, List<string>>();
+        /// <summary>
+        /// Customers handed on by a transfer, whose service is charged already.
+        /// </summary>
+        private readonly HashSet<string> handedOn = new HashSet<string>();
         public readonly Dictionary<string, string> ValidCodes = new Dictionary<string, string>();
         public readonly List<JObject> Calls = new List<JObject>();
         public readonly List<string> ModuleLogs = new List<string>();

@@ -133,7 +133,10 @@ namespace CYSAVEX.ServerStub
                 string phone = r.Param ?? "";
                 if (!Regex.IsMatch(phone, @"^1\d{10}$"))
                     throw new StubError("手机号码格式错误");
-                return ValidCodes[phone] = random.Next(100000, 1000000).ToString();
+                string code = ValidCodes[phone] = random.Next(100000, 1000000).ToString();
+                // The "SMS" reaches the user on the stand-in's console.
+                Console.WriteLine("短信验证码 " + phone + "：" + code);
+                return code;
             };
         }
 

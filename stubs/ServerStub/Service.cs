@@ -72,28 +72,43 @@ namespace CYSAVEX.ServerStub
                     return false;
                 if (!queue.Contains((string)user["Id"]))
                     queue.Add((string)user["Id"]);
+                handedOn.Remove((string)user["Id"]); // a new request is a new service
                 return true;
             };
             actions["ClientUser/LeaveQueue"] = r =>
             {
-                queue.Remove((string)r.NeedUser()["Id"]);
+                string id = (string)r.NeedUser()["Id"];
+                queue.Remove(id);
+                foreach (var waiting in transfers.Values)
+                    waiting.Remove(id);
+                handedOn.Remove(id);
                 return "ok";
             };
             actions["ClientUser/QueryLength"] = r => queue.Count;
             actions["Seat/QueryLength"] = r => queue.Count;
             actions["Seat/ServiceNext"] = r =>
             {
+                var agent = r.NeedAgent();
                 List<string> own;
-                transfers.TryGetValue((string)r.NeedAgent()["AgentId"], out own);
+                transfers.TryGetValue((string)agent["AgentId"], out own);
                 var waiting = own != null && own.Count > 0 ? own : queue;
                 if (waiting.Count == 0)
                     throw new StubError("暂无排队客户");
                 var user = Find("Users", "Id", waiting[0]);
                 waiting.RemoveAt(0);
+                // The record of this service, whose id the agent's program sends to the customer
+                // for the rating; its details stay empty.
+                var records = List("Records");
+                records.Add(new JObject
+                {
+                    ["ServiceRecordId"] = NewId(), ["SeatId"] = agent["AgentId"], ["ClientUserId"] = user["Id"], ["ServiceCode"] = "S" + (records.Count + 1).ToString("D4"),
+                    ["SeatName"] = agent["Name"], ["ServeiceType"] = 0, ["Score"] = 0, ["Message"] = "", ["BeginDateTime"] = DateTime.Now, ["EndDateTime"] = DateTime.Now
+                });
                 return new JObject
                 {
                     ["UserInfo"] = UserView(user),
-                    ["ExpenseResult"] = Charge(user),
+                    // A customer handed on by a transfer was charged when the service began.
+                    ["ExpenseResult"] = handedOn.Remove((string)user["Id"]) || Charge(user),
                     ["ServiceRecords"] = new JArray(Items("Records").Where(p => (string)p["ClientUserId"] == (string)user["Id"]))
                 };
             };
@@ -109,13 +124,17 @@ namespace CYSAVEX.ServerStub
                 string seat = (string)Need(Find("Agents", "AgentId", r.Str("SeatId")), "坐席不存在")["AgentId"];
                 if (!transfers.ContainsKey(seat))
                     transfers[seat] = new List<string>();
-                transfers[seat].Add((string)Need(Find("Users", "Id", r.Str("ClientUserId")), "客户不存在")["Id"]);
+                string id = (string)Need(Find("Users", "Id", r.Str("ClientUserId")), "客户不存在")["Id"];
+                transfers[seat].Add(id);
+                handedOn.Add(id);
                 return true;
             };
             actions["Seat/TransferHeadOffice"] = r =>
             {
                 r.NeedAgent();
-                queue.Insert(0, (string)Need(Find("Users", "Id", r.Param), "客户不存在")["Id"]);
+                string id = (string)Need(Find("Users", "Id", r.Param), "客户不存在")["Id"];
+                queue.Insert(0, id);
+                handedOn.Add(id);
                 return true;
             };
             actions["Seat/SeatLogout"] = r =>

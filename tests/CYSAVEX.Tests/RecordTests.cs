@@ -18,11 +18,12 @@ namespace CYSAVEX.Tests
         }
 
         /// <summary>
-        /// The query of the record page: this user, the last seven days, newest first.
+        /// The query of the record page: this user, the seven days before today (the services of
+        /// other tests add today's records), newest first.
         /// </summary>
         private RecordQueryParam LastWeek(string seat = null)
         {
-            return new RecordQueryParam { UserId = "u-zhang", SeatNickName = seat, BeginTime = DateTime.Now.AddDays(-7).Date, EndTime = DateTime.Now.Date.AddDays(1).AddSeconds(-1) };
+            return new RecordQueryParam { UserId = "u-zhang", SeatNickName = seat, BeginTime = DateTime.Now.AddDays(-7).Date, EndTime = DateTime.Now.Date.AddSeconds(-1) };
         }
 
         [Fact]
