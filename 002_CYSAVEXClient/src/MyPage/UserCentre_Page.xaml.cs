@@ -339,6 +339,7 @@ namespace CYSAVEX.Client.MyPage
             {              
                 return ;
             }
+            SubmitModify(model);
         }
         private void SubmitModify(UpdateClientParam param)
         {

@@ -45,8 +45,8 @@ namespace CYSAVEX.Client.PromptWindow
             var ret = func.GetCustInfo_Func(custid);
             if (ret != null)
             {
-                // Shows only the first character of the name; an empty name throws here.
-                custname_txtblock.Text = ret.Name.Substring(0, 1);
+                // Shows only the first character of the name, nothing for an empty name.
+                custname_txtblock.Text = string.IsNullOrEmpty(ret.Name) ? "" : ret.Name.Substring(0, 1);
                 custname_lbl.Text = ret.Name;
                 custvalid_lbl.Text = ret.EnName;
 

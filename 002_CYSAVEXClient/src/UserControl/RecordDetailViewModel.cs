@@ -39,9 +39,9 @@ namespace CYSAVEX.Client.UserControl
         {
             RTBMouseDoubleCommand = new RelayCommand<object>((arg) => { RTBMouseDoubleFunc(arg); });
             ClickUserHeaderCommand = new RelayCommand<object>((arg) => { ClickUserHeader(arg); });
-            MouseLeaveUserHeaderCommand = new RelayCommand<object>((arg) => { });
+            MouseLeaveUserHeaderCommand = new RelayCommand<object>((arg) => { MouseLeaveUserHeader(arg); });
             ClickSeatHeaderCommand = new RelayCommand<object>((arg) => { ClickSeatHeader(arg); });
-            MouseLeaveSeatHeaderCommand = new RelayCommand(() => { });
+            MouseLeaveSeatHeaderCommand = new RelayCommand(() => { MouseLeaveSeatHeader(); });
             OpenFileCommand = new RelayCommand<object>((arg) => { OpenFileFunc(arg); });
             OpenPathCommand = new RelayCommand<object>((arg) => { OpenPathFunc(arg); });
             DownLoadCommand = new RelayCommand<object>((arg) => { DownLoadFunc(arg); });
@@ -154,7 +154,7 @@ namespace CYSAVEX.Client.UserControl
             if (msgObj == null) return;
             try
             {
-                System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
+                using (System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog())
                 // Cancelling the dialog skips the download, but the list is still refreshed in
                 // finally.
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)

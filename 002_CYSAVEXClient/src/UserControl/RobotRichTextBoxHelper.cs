@@ -62,7 +62,7 @@ namespace CYSAVEX.Client.UserControl
             return (MsgModel)obj.GetValue(DocumentObjProperty);
         }
 
-        public static void SetDocumentObj(DependencyObject obj, string value)
+        public static void SetDocumentObj(DependencyObject obj, MsgModel value)
         {
             obj.SetValue(DocumentObjProperty, value);
         }

@@ -36,7 +36,7 @@ namespace CYSAVEX.Client.UserControl
         }
 
         /// <summary>
-        /// A null or blank value returns before Inlines.Clear, so the previous inlines stay.
+        /// A null or blank value clears the inlines and adds nothing.
         /// </summary>
         private static void OnPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
@@ -44,8 +44,8 @@ namespace CYSAVEX.Client.UserControl
             {
                 TextBlock txt = (TextBlock)sender;
                 var str = GetImageDocument(txt);
-                if (string.IsNullOrWhiteSpace(str)) return;
                 txt.Inlines.Clear();
+                if (string.IsNullOrWhiteSpace(str)) return;
                 List<string> emojiMark = new List<string>();
                 // Matches markers [/000] to [/104].
                 MatchCollection vs = Regex.Matches(str, @"\[/((0[0-9][0-9])|(10[0-4]))\]", RegexOptions.IgnoreCase);

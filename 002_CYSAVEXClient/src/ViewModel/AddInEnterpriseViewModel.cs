@@ -39,7 +39,7 @@ namespace CYSAVEX.Client.ViewModel
         }
 
         public RelayCommand CloseAEWinCommand { get; private set; }
-        public RelayCommand AddEnterpriseCommand { private get; set; }
+        public RelayCommand AddEnterpriseCommand { get; private set; }
         public RelayCommand SearchEnterpriseByCodeCommand { get; private set; }
 
         /// <summary>

@@ -435,13 +435,17 @@ namespace CYSAVEX.Client.ViewModel
         }
         void VCTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            StaticData.VerifyCode = null;
-            this.VCTimer.Stop();
+            // Runs on the window's thread, as the countdown does, so no tick comes between.
+            this.mainWin.Dispatcher.Invoke(new Action(() =>
+            {
+                StaticData.VerifyCode = null;
+                this.VCTimer.Stop();
 
-            this.EnlableVerBtn = true;
-            this.VerifyContent = "获取验证码";
-            this.contentTimer.Stop();
-            this.BaseContentTime = 120;
+                this.EnlableVerBtn = true;
+                this.VerifyContent = "获取验证码";
+                this.contentTimer.Stop();
+                this.BaseContentTime = 120;
+            }));
         }
         #endregion
 

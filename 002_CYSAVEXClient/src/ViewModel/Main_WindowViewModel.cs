@@ -132,8 +132,9 @@ namespace CYSAVEX.Client.ViewModel
                         if (RemindSelected == CloseRemindSelected.Exit) IsReallyExit = true;
                         if (!IsReallyExit)
                         {
-                            // Capture the state before hiding so RecoveryCommand can put it back.
-                            lastWindowState = mainWin.WindowState;
+                            // Capture the state before hiding so RecoveryCommand can put it back;
+                            // a minimized window keeps the state it had before.
+                            if (mainWin.WindowState != WindowState.Minimized) lastWindowState = mainWin.WindowState;
                             HideWin();
                             e.Cancel = true;
                         }

@@ -167,12 +167,13 @@ namespace CYSAVEX.Client.ViewModel
                 this.LoadRecordDetails();
             });
             this.JumpPageCommand = new RelayCommand(() => {
-                // Only an index past the end is pulled back. When TotalPage is 0 this sets
-                // PageIndex to 0.
+                // An index past the end is pulled back to the last page, one below 1 (or no
+                // pages at all) to page 1.
                 if (this.PageIndex > this.TotalPage)
                 {
                     this.PageIndex = this.TotalPage;
                 }
+                if (this.PageIndex < 1) this.PageIndex = 1;
                 this.LoadRecordDetails();
             
             });

@@ -192,17 +192,18 @@ namespace CYSAVEX.Client.ViewModel
         {
             JumpPageCommand = new RelayCommand(() =>
             {
-                // Only an index past the end is pulled back. When TotalPage is 0 this sets
-                // PageIndex to 0.
+                // An index past the end is pulled back to the last page, one below 1 (or no
+                // pages at all) to page 1.
                 if (PageIndex > TotalPage)
                 {
                     PageIndex = TotalPage;
                 }
+                if (PageIndex < 1) PageIndex = 1;
                 LoadRecord();
             });
-            // Date changes and searches reload with the current PageIndex; it is not reset to 1.
-            DateChangeCommand = new RelayCommand(() => this.LoadRecord());
-            this.SearchRecordCommand = new RelayCommand(() => this.LoadRecord());
+            // Date changes and searches start again at page 1, as fewer pages may match.
+            DateChangeCommand = new RelayCommand(() => { this.PageIndex = 1; this.LoadRecord(); });
+            this.SearchRecordCommand = new RelayCommand(() => { this.PageIndex = 1; this.LoadRecord(); });
             this.NextRecordPageCommand = new RelayCommand(() =>
             {
                 if (this.PageIndex < this.TotalPage)
