@@ -177,9 +177,9 @@ namespace CYSAVEX.MelvoTor
                     msgObj.Receiver = customerId;
 
                     //通知用户会话请求成功或失败
-                    if (reception.Result.ExpenseResult)
+                    if (!reception.Result.ExpenseResult)
                     {
-                        // When ExpenseResult is true, the customer is told the request is
+                        // When the expense check fails, the customer is told the request is
                         // rejected, the exception below is raised, the customer is never bound and
                         // ServiceRequestConnected is not raised.
                         msgObj.NotifyType = NotifyMsgType.ChatRejectRequest;

@@ -484,9 +484,8 @@ namespace CYSAVEX.MelvoTor
             catch (Exception ex)
             {
                 LogHelper.WriteParmLog(ex, "挂断远程服务请求失败", LogHelper.LogType.ERROR);
-                // A failed hangup here is reported through the phone failure callback, not an RDP
-                // one.
-                _custParm.PhoneSupportCreateFailed(_gyCustId, new DataEventArgs(false));
+                // A failed hangup is reported through the RDP failure callback.
+                _custParm.RDPSupportCreateFailed(_gyCustId, new DataEventArgs(false));
             }
         }
         #endregion
@@ -519,6 +518,7 @@ namespace CYSAVEX.MelvoTor
                         //聊天请求拒绝（坐席->客户）
                         MsgSdkHelper.AsyncQuit();
                         _serviceRequest = null;
+                        _gAgentId = null;
                         this._custParm.ServiceRequestRejected(sender, new EventArgs());
                         break;
                     case NotifyMsgType.ChatDisconnected:
@@ -586,8 +586,10 @@ namespace CYSAVEX.MelvoTor
         {
             try
             {
-                // Used both for the message service's quit event and for local drops.
+                // Used both for the message service's quit event and for local drops; the agent
+                // no longer serves.
                 _serviceRequest = null;
+                _gAgentId = null;
                 this._custParm.ServiceRequestDisconnected(sender, new EventArgs());
             }
             catch (Exception ex)

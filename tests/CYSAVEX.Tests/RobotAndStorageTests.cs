@@ -49,6 +49,15 @@ namespace CYSAVEX.Tests
         }
 
         [Fact]
+        public void TheOldRobotGivesOnlyTheExactHit()
+        {
+            var ret = new AccountBiz().RobotRequestInfo(new RobotRequestParam { question = "如何创建企业" }).Result;
+
+            Assert.True(ret.answers.Count > 1);
+            Assert.Equal("在“我的企业”页点击创建企业，填写企业名称、联系人和手机号，获取验证码后提交即可。", ret.AnswerString);
+        }
+
+        [Fact]
         public void StorageGivesCredentialsAndTheDownloadAddressOfAStoredObject()
         {
             var sts = new MainBiz().GetSTS(new BucketParam()).Result;

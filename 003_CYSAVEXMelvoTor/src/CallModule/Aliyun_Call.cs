@@ -26,8 +26,8 @@ namespace CYSAVEX.MelvoTor.CallModule
         /// </summary>
         public void InitVoiceCall(CallBaseParam param)
         {
-            // Runs on a pool thread, so Param may still be null when CreateVoiceCall starts right
-            // after; the callbacks are guarded for this.
+            // Runs on a pool thread and is waited for, so Param is set when CreateVoiceCall starts
+            // right after.
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 try
@@ -40,7 +40,7 @@ namespace CYSAVEX.MelvoTor.CallModule
                 {
                     LogHelper.WriteParmLog(ex, "阿里云语音呼叫初始化失败", LogHelper.LogType.Error);
                 }
-            });
+            }).Wait();
         }
 
         /// <summary>

@@ -50,8 +50,9 @@ namespace CYSAVEX.MelvoTor.Helper
                 }
                 catch (Exception ex)
                 {
-                    // Only the log records a creation failure; the getter still returns null.
+                    // A creation failure is logged and passed on to the caller.
                     LogHelper.WriteParmLog(ex, "语音呼叫创建对象失败", LogHelper.LogType.Error);
+                    throw;
                 }
                 return _call;
             }

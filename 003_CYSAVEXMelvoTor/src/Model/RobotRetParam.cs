@@ -32,7 +32,7 @@ namespace CYSAVEX.MelvoTor.Model
         /// </summary>
         public string AnswerString
         {
-            // With a score-1 hit, all answers are listed numbered, not only the exact hits.
+            // With a score-1 hit, only the exact hits are given, numbered when there are several.
             // Otherwise standard questions are offered, e.g. three answers give "1、q1", "2、q2",
             // "3、q3".
             get
@@ -48,9 +48,9 @@ namespace CYSAVEX.MelvoTor.Model
                     if (items != null && items.Count() > 0)
                     {
                         int cnt = items.Count();
-                        // A single exact hit prints its answer unnumbered; with two or more, every
-                        // answer is numbered through the shared idx counter.
-                        return string.Join("\r\n", answers.Select(p => cnt <= 1 ? (p.answer ?? "") : $"{++idx}、{p.answer}").ToList());
+                        // A single exact hit prints its answer unnumbered; with two or more, each
+                        // hit is numbered through the shared idx counter.
+                        return string.Join("\r\n", items.Select(p => cnt <= 1 ? (p.answer ?? "") : $"{++idx}、{p.answer}").ToList());
                     }
                     else
                     {

@@ -154,10 +154,11 @@ namespace CYSAVEX.MelvoTor.MsgModule
                     if (handler != null)
                     {
                         // Logging out first lets the same RegisterId register again on the
-                        // existing handler; the Register result is not checked here, unlike in
-                        // Register.
+                        // existing handler; a "tcp error" answer is logged as in Register.
                         handler.Quit(RegisterId);
-                        handler.Register(RegisterId);
+                        string retStr = handler.Register(RegisterId);
+                        if (retStr.IndexOf("tcp error") > -1)
+                            throw new Exception(retStr);
                     }
                 }
                 catch (Exception ex)

@@ -88,6 +88,7 @@ namespace CYSAVEX.MelvoTor.RDModule
                 // icon.
                 System.Drawing.Bitmap bitmap = icon.ToBitmap();
                 IntPtr hBitmap = bitmap.GetHbitmap();
+                bitmap.Dispose();
 
                 // Copies the pixels into a WPF bitmap, so the HBITMAP can be deleted right after.
                 System.Windows.Media.ImageSource WpfBitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(

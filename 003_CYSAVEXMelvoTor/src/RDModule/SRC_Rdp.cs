@@ -8,6 +8,7 @@ namespace CYSAVEX.MelvoTor.RDModule
     using CYSAVEX.MelvoTor.HttpRequest;
     using CYSAVEX.MelvoTor.Model.Rdp;
     using System;
+    using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Configuration;
     using System.Drawing;
@@ -252,13 +253,13 @@ namespace CYSAVEX.MelvoTor.RDModule
                         throw new Exception("设置数据会话回调失败");
                     }
                     if (CSParam != null && CSParam.ES_SLDATASESSION_ONCREATE != null)
-                        CSParam.ES_SLDATASESSION_ONCREATE(m_client, new SRC_EventArgs(m_client, m_client_desktopSession, name));
+                        CSParam.ES_SLDATASESSION_ONCREATE(m_client, new SRC_EventArgs(m_client, m_client_dataTransSession, name));
                 }
                 catch (Exception ex)
                 {
                     CYSAVEX.Common.LogHelper.WriteParmLog(ex, @"远程桌面【被控端】创建数据会话失败", LogHelper.LogType.DEBUGTOOL);
                     if (CSParam != null && CSParam.ES_SLDATASESSION_ONCREATEFAIL != null)
-                        CSParam.ES_SLDATASESSION_ONCREATEFAIL(m_client, new SRC_EventArgs(m_client, m_client_desktopSession, ex.Message));
+                        CSParam.ES_SLDATASESSION_ONCREATEFAIL(m_client, new SRC_EventArgs(m_client, m_client_dataTransSession, ex.Message));
                 }
             });
         }
@@ -271,13 +272,13 @@ namespace CYSAVEX.MelvoTor.RDModule
                 {
                     if (m_client_dataTransSession >= 0) SRC_Slapi.SLDestroyClientSession(m_client, m_client_dataTransSession);
                     if (CSParam != null && CSParam.ES_SLDATASESSION_ONDESTROY != null)
-                        CSParam.ES_SLDATASESSION_ONDESTROY(m_client, new SRC_EventArgs(m_client, m_client_desktopSession, null));
+                        CSParam.ES_SLDATASESSION_ONDESTROY(m_client, new SRC_EventArgs(m_client, m_client_dataTransSession, null));
                 }
                 catch (Exception ex)
                 {
                     CYSAVEX.Common.LogHelper.WriteParmLog(ex, @"远程桌面【被控端】销毁数据会话失败", LogHelper.LogType.DEBUGTOOL);
                     if (CSParam != null && CSParam.ES_SLDATASESSION_ONDESTROYFAIL != null)
-                        CSParam.ES_SLDATASESSION_ONDESTROYFAIL(m_client, new SRC_EventArgs(m_client, m_client_desktopSession, ex.Message));
+                        CSParam.ES_SLDATASESSION_ONDESTROYFAIL(m_client, new SRC_EventArgs(m_client, m_client_dataTransSession, ex.Message));
                 }
             });
         }
@@ -302,13 +303,13 @@ namespace CYSAVEX.MelvoTor.RDModule
                         throw new Exception("设置声音会话回调失败");
                     }
                     if (CSParam != null && CSParam.ES_SLSOUNDSESSION_ONCREATE != null)
-                        CSParam.ES_SLSOUNDSESSION_ONCREATE(m_client, new SRC_EventArgs(m_client, m_client_desktopSession, name));
+                        CSParam.ES_SLSOUNDSESSION_ONCREATE(m_client, new SRC_EventArgs(m_client, m_client_soundSession, name));
                 }
                 catch (Exception ex)
                 {
                     CYSAVEX.Common.LogHelper.WriteParmLog(ex, @"远程桌面【被控端】创建声音会话失败", LogHelper.LogType.DEBUGTOOL);
                     if (CSParam != null && CSParam.ES_SLSOUNDSESSION_ONCREATEFAIL != null)
-                        CSParam.ES_SLSOUNDSESSION_ONCREATEFAIL(m_client, new SRC_EventArgs(m_client, m_client_desktopSession, ex.Message));
+                        CSParam.ES_SLSOUNDSESSION_ONCREATEFAIL(m_client, new SRC_EventArgs(m_client, m_client_soundSession, ex.Message));
                 }
             });
         }
@@ -321,13 +322,13 @@ namespace CYSAVEX.MelvoTor.RDModule
                 {
                     if (m_client_soundSession >= 0) SRC_Slapi.SLDestroyClientSession(m_client, m_client_soundSession);
                     if (CSParam != null && CSParam.ES_SLSOUNDSESSION_ONDESTROY != null)
-                        CSParam.ES_SLSOUNDSESSION_ONDESTROY(m_client, new SRC_EventArgs(m_client, m_client_desktopSession, null));
+                        CSParam.ES_SLSOUNDSESSION_ONDESTROY(m_client, new SRC_EventArgs(m_client, m_client_soundSession, null));
                 }
                 catch (Exception ex)
                 {
                     CYSAVEX.Common.LogHelper.WriteParmLog(ex, @"远程桌面【被控端】销毁声音会话失败", LogHelper.LogType.DEBUGTOOL);
                     if (CSParam != null && CSParam.ES_SLSOUNDSESSION_ONDESTROYFAIL != null)
-                        CSParam.ES_SLSOUNDSESSION_ONDESTROYFAIL(m_client, new SRC_EventArgs(m_client, m_client_desktopSession, ex.Message));
+                        CSParam.ES_SLSOUNDSESSION_ONDESTROYFAIL(m_client, new SRC_EventArgs(m_client, m_client_soundSession, ex.Message));
                 }
             });
         }
@@ -427,15 +428,19 @@ namespace CYSAVEX.MelvoTor.RDModule
         #region 【主控端】actions
         static uint m_remote;
         /// <summary>
+        /// The remote callback last registered, held in a static field as the client callbacks are.
+        /// </summary>
+        static SLREMOTE_CALLBACK m_remotecallback;
+        /// <summary>
         /// Each value holds two items: element 0 is the session id (uint) and element 1 is the
         /// viewer window. Element 1 is null once that window is closing.
         /// </summary>
-        static Dictionary<string, Array> rdpDict = new Dictionary<string, Array>(); //key customid  list<sessionid,window>
+        static ConcurrentDictionary<string, Array> rdpDict = new ConcurrentDictionary<string, Array>(); //key customid  list<sessionid,window>
         /// <summary>
         /// Reverse map, kept in step with rdpDict. Callbacks use it to find the customer for a
         /// session id.
         /// </summary>
-        static Dictionary<uint, string> idDict = new Dictionary<uint, string>();//key sessionId value customid
+        static ConcurrentDictionary<uint, string> idDict = new ConcurrentDictionary<uint, string>();//key sessionId value customid
 
         /// <summary>
         /// Unlike the supported-machine actions, this runs synchronously and rethrows, so the
@@ -576,8 +581,8 @@ namespace CYSAVEX.MelvoTor.RDModule
                                         }
                                         // Both maps are cleared before the disconnect event is
                                         // raised, so handlers see this customer as already gone.
-                                        if (rdpDict.ContainsKey(custid)) rdpDict.Remove(custid);
-                                        if (idDict.ContainsKey(session_)) idDict.Remove(session_);
+                                        rdpDict.TryRemove(custid, out _);
+                                        idDict.TryRemove(session_, out _);
                                         if (CCParam != null && CCParam.ES_SLREMOTE_ONDISCONNECT != null)
                                             CCParam.ES_SLREMOTE_ONDISCONNECT(remote_, new SRC_EventArgs(remote_, session_, custid));
 
@@ -587,6 +592,7 @@ namespace CYSAVEX.MelvoTor.RDModule
                         });
                     });
                     SLSESSION_CALLBACK remotedatacallback = RemoteDataTransSessionCallback;
+                    m_remotecallback = remotecallback;
                     GC.KeepAlive(remotecallback);
                     GC.KeepAlive(remotedatacallback);
                     GC.KeepAlive(CCParam);
@@ -619,8 +625,8 @@ namespace CYSAVEX.MelvoTor.RDModule
                         // On failure, the window and both map entries are removed, so no stale
                         // entry can route later events.
                         m_desktop_window.Close();
-                        if (rdpDict.ContainsKey(CCParam.custId)) rdpDict.Remove(CCParam.custId);
-                        if (idDict.ContainsKey(m_remote_desktopSession)) idDict.Remove(m_remote_desktopSession);
+                        rdpDict.TryRemove(CCParam.custId, out _);
+                        idDict.TryRemove(m_remote_desktopSession, out _);
                         throw new Exception("设置远程桌面窗口失败");
                     }
 
@@ -629,8 +635,8 @@ namespace CYSAVEX.MelvoTor.RDModule
                     if (!bRet)
                     {
                         m_desktop_window.Close();
-                        if (rdpDict.ContainsKey(CCParam.custId)) rdpDict.Remove(CCParam.custId);
-                        if (idDict.ContainsKey(m_remote_desktopSession)) idDict.Remove(m_remote_desktopSession);
+                        rdpDict.TryRemove(CCParam.custId, out _);
+                        idDict.TryRemove(m_remote_desktopSession, out _);
                         throw new Exception("连接远程桌面失败");
                     }
 
