@@ -51,9 +51,10 @@ namespace CYSAVEX.MelvoTor.Helper
                 }
                 catch (Exception ex)
                 {
-                    // A constructor exception is logged and swallowed; the next access tries to
+                    // A constructor exception is logged and passed on; the next access tries to
                     // create the module again, because _msg is still null.
                     LogHelper.WriteParmLog(ex, "消息服务创建对象失败", LogHelper.LogType.Error);
+                    throw;
                 }
                 return _msg;
             }

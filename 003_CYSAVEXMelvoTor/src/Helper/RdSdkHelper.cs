@@ -52,8 +52,9 @@ namespace CYSAVEX.MelvoTor.Helper
                 }
                 catch (Exception ex)
                 {
-                    // The error is only logged; the getter returns whatever is in _rdp.
+                    // The error is logged and passed on to the caller.
                     LogHelper.WriteParmLog(ex, "远程桌面创建对象失败", LogHelper.LogType.Error);
+                    throw;
                 }
                 return _rdp;
             }
