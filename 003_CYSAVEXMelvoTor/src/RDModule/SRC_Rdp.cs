@@ -602,7 +602,7 @@ namespace CYSAVEX.MelvoTor.RDModule
                         throw new Exception("主控端设置回调函数失败");
 
                     m_remote_desktopSession = SRC_Slapi.SLCreateRemoteEmptySession(m_remote, ESLSessionType.eSLSessionType_Desktop);
-                    if (m_remote_desktopSession < 0) throw new Exception("创建远程桌面会话失败");
+                    if ((int)m_remote_desktopSession < 0) throw new Exception("创建远程桌面会话失败");
                     // 创建桌面窗口
                     SRC_Desktop_Window m_desktop_window = new SRC_Desktop_Window(m_remote, m_remote_desktopSession, () =>
                     {
