@@ -154,9 +154,9 @@ namespace CYSAVEX.Client.UserControl
             if (msgObj == null) return;
             try
             {
-                using (System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog())
                 // Cancelling the dialog skips the download, but the list is still refreshed in
                 // finally.
+                using (System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog())
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string urlStr = DialogueAsyncFunc.GetFileOssUrl_Func(msgObj.FileContent.OssFileName);

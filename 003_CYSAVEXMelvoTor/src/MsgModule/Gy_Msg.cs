@@ -154,11 +154,9 @@ namespace CYSAVEX.MelvoTor.MsgModule
                     if (handler != null)
                     {
                         // Logging out first lets the same RegisterId register again on the
-                        // existing handler; a "tcp error" answer is logged as in Register.
+                        // existing handler; Register logs a "tcp error" answer.
                         handler.Quit(RegisterId);
-                        string retStr = handler.Register(RegisterId);
-                        if (retStr.IndexOf("tcp error") > -1)
-                            throw new Exception(retStr);
+                        Register(RegisterId);
                     }
                 }
                 catch (Exception ex)
