@@ -23,14 +23,14 @@ namespace CYSAVEX.Common
                     ms.Write(aes.IV, 0, aes.IV.Length);
                     using (var cs = new CryptoStream(ms, aes.CreateEncryptor(), CryptoStreamMode.Write))
                         cs.Write(data, 0, data.Length);
-                    return System.Convert.ToBase64String(ms.ToArray());
+                    return Convert.ToBase64String(ms.ToArray());
                 }
             }
         }
 
         public static string Decrypt(string text)
         {
-            byte[] data = System.Convert.FromBase64String(text);
+            byte[] data = Convert.FromBase64String(text);
             using (var aes = CreateAes())
             {
                 byte[] iv = new byte[16];
