@@ -24,7 +24,7 @@ namespace CYSAVEX.BLL
             // failures or waits for the request.
             Task.Factory.StartNew(() =>
                 {
-                    var ret = SendApi.HttpPostRequestFunc<string>("Other", "WriteLoggerApi", new RequestParam(moduleName));
+                    SendApi.HttpPostRequestFunc<string>("Other", "WriteLoggerApi", new RequestParam(moduleName));
                     LogHelper.WriteParmLog("记录模块全局操作日志", "记录模块全局操作日志", LogHelper.LogType.Access);
                 }
             );
