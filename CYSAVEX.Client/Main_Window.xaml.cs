@@ -432,7 +432,7 @@ namespace CYSAVEX.Client
             //MOD_ALT         0x0001 //ALT key
             //MOD_CONTROL     0x0002 //CTRL key
             //MOD_SHIFT       0x0004 //SHIFT key
-            bool retKey = HotKey_1.RegisterHotKey(Handle, 101, (int)HotKeyModifiers.MOD_ALT + (int)HotKeyModifiers.MOD_CONTROL, (int)System.Windows.Forms.Keys.A);
+            bool retKey = NativeHotKey.RegisterHotKey(Handle, 101, (int)HotKeyModifiers.MOD_ALT + (int)HotKeyModifiers.MOD_CONTROL, (int)System.Windows.Forms.Keys.A);
             // RegisterHotKey uses id 101 with Ctrl plus Alt (modifier value 3) and the A key. It
             // returns false when another program already holds the combination.
             if (!retKey)

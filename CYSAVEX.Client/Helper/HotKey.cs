@@ -22,7 +22,7 @@ namespace CYSAVEX.Client.Helper
     /// <summary>
     /// 系统热键的注册与注销
     /// </summary>
-    public static class HotKey_1
+    public static class NativeHotKey
     {
         [DllImport("user32.dll", SetLastError = true)]
         public static extern bool RegisterHotKey(IntPtr hWnd, int id, int fsModifiers, int vk);
@@ -50,10 +50,10 @@ namespace CYSAVEX.Client.Helper
         {
             id = ++lastId;
             var handle = new WindowInteropHelper(win).EnsureHandle();
-            if (!HotKey_1.RegisterHotKey(handle, id, (int)modifiers, (int)key))
+            if (!NativeHotKey.RegisterHotKey(handle, id, (int)modifiers, (int)key))
                 throw new Exception("快捷键已被占用");
             HwndSource.FromHwnd(handle).AddHook(WndProc);
-            win.Closed += (sender, e) => HotKey_1.UnregisterHotKey(handle, id);
+            win.Closed += (sender, e) => NativeHotKey.UnregisterHotKey(handle, id);
         }
 
         private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)

@@ -21,7 +21,7 @@ namespace CYSAVEX.Client.UserControl
                 try
                 {
                     RichTextBox rtb = (RichTextBox)obj;
-                    string data = (string)GetDocumentObj(rtb);
+                    string data = GetDocumentObj(rtb);
                     if (string.IsNullOrWhiteSpace(data)) return;
 
                     List<string> imgList = new List<string>();

@@ -5,6 +5,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Input;
+using Microsoft.Expression.Interactivity.Core;
 
 namespace CYSAVEX.Client.UserControl
 {
@@ -12,15 +13,15 @@ namespace CYSAVEX.Client.UserControl
     {
         public MsgHeadViewModel()
         {
-            RecommendMsgCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(SendRecommendMsg));
-            CustMouseLeftDownCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(MouseLeftDownFunc_Cust));
-            CustMouseLeaveCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(MouseLeaveFunc_Cust));
-            AgentMouseLeftDownCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(MouseLeftDownFunc_Agent));
-            AgentMouseLeaveCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(MouseLeaveFunc_Agent));
-            RobotMouseLeftDownCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(RobotMouseLeftDownFunc));
-            RobotMouseLeaveCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(RobotMouseLeaveFunc));
-            RobotMoreCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(RobotMoreCommandFunc));
-            RTBMouseDoubleCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(RTBMouseDoubleFunc));
+            RecommendMsgCommand = new ActionCommand(SendRecommendMsg);
+            CustMouseLeftDownCommand = new ActionCommand(MouseLeftDownFunc_Cust);
+            CustMouseLeaveCommand = new ActionCommand(MouseLeaveFunc_Cust);
+            AgentMouseLeftDownCommand = new ActionCommand(MouseLeftDownFunc_Agent);
+            AgentMouseLeaveCommand = new ActionCommand(MouseLeaveFunc_Agent);
+            RobotMouseLeftDownCommand = new ActionCommand(RobotMouseLeftDownFunc);
+            RobotMouseLeaveCommand = new ActionCommand(RobotMouseLeaveFunc);
+            RobotMoreCommand = new ActionCommand(RobotMoreCommandFunc);
+            RTBMouseDoubleCommand = new ActionCommand(RTBMouseDoubleFunc);
         }
 
         #region Properties

@@ -10,6 +10,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Input;
+using Microsoft.Expression.Interactivity.Core;
 
 namespace CYSAVEX.Client.UserControl
 {
@@ -17,10 +18,10 @@ namespace CYSAVEX.Client.UserControl
     {
         public SendFileViewModel()
         {
-            OpenFileCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(OpenFileFunc));
-            OpenPathCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(OpenPathFunc));
-            DownLoadCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(DownLoadFunc));
-            SaveAsCommand = new Microsoft.Expression.Interactivity.Core.ActionCommand(new Action<object>(SaveAsFunc));
+            OpenFileCommand = new ActionCommand(OpenFileFunc);
+            OpenPathCommand = new ActionCommand(OpenPathFunc);
+            DownLoadCommand = new ActionCommand(DownLoadFunc);
+            SaveAsCommand = new ActionCommand(SaveAsFunc);
         }
 
         #region 公共属性
