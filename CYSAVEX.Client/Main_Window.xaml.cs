@@ -29,7 +29,7 @@ namespace CYSAVEX.Client
         /// <summary>
         /// 是否因账号在异地登录而关闭
         /// </summary>
-        private static bool flag = false;
+        private static bool loggedInElsewhere = false;
 
         //窗体页面(快捷聊天)
         Dialogue_Page _dialoguePage;
@@ -120,7 +120,7 @@ namespace CYSAVEX.Client
 
             // The field is static, so it outlives any one window; it is reset here so a new main
             // window does not inherit a remote-login close from an earlier one.
-            flag = false;
+            loggedInElsewhere = false;
             this.DataContext = new Main_WindowViewModel(this);
 
             #region 获取配置信息
@@ -367,7 +367,7 @@ namespace CYSAVEX.Client
         {
             // Convert.ToBoolean accepts only "True" or "False" in any case. Any other value in the
             // setting throws FormatException.
-            bool isCutHide = System.Convert.ToBoolean(FileTools.ReadSysSetIniString("IsCutHide", "False"));
+            bool isCutHide = Convert.ToBoolean(FileTools.ReadSysSetIniString("IsCutHide", "False"));
             // The capture is marshalled to the UI thread. When IsCutHide is true, the window is
             // hidden first so it does not appear in the captured area.
             Application.Current.Dispatcher.Invoke(
@@ -497,9 +497,9 @@ namespace CYSAVEX.Client
 
                     this.Dispatcher.Invoke(new Action(() =>
                     {
-                        // The flag is set before cleanup so that ClearResource(flag) in
+                        // The flag is set before cleanup so that ClearResource(loggedInElsewhere) in
                         // WindowClose_Func knows the close was caused by a sign-in elsewhere.
-                        flag = true;
+                        loggedInElsewhere = true;
 
                         try
                         {
@@ -576,7 +576,7 @@ namespace CYSAVEX.Client
                     this.Hide();
                     // Hiding the window first means the user sees it close while cleanup is still
                     // running.
-                    DialoguePage.ClearResource(flag);
+                    DialoguePage.ClearResource(loggedInElsewhere);
                     WebSocketToClient.CloseConnection();
                 }
                 catch (Exception ex)
