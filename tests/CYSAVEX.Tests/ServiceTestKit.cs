@@ -123,7 +123,7 @@ namespace CYSAVEX.Tests
         public AgentPeer(string id, int routerPort)
         {
             Id = id;
-            handler = TCPHettyFactory.CreateHettyHandler("127.0.0.1", routerPort);
+            handler = TCPNettyFactory.CreateNettyHandler("127.0.0.1", routerPort);
             handler.OnNotification = (sender, content) =>
             {
                 var model = CommonTools.DeserializeJsonToObject<MsgStandardModel>(content);

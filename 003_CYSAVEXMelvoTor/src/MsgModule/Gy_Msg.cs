@@ -36,7 +36,7 @@ namespace CYSAVEX.MelvoTor.MsgModule
                 Param = (param ?? new Mibenia_MsgParam()) as Mibenia_MsgParam;
                 // The handler and Param are static, so every Gy_Msg instance shares one connection
                 // and the last InitMsgService call wins.
-                handler = TCPHettyFactory.CreateHettyHandler(Param.MsgHost, Param.MsgPort);
+                handler = TCPNettyFactory.CreateNettyHandler(Param.MsgHost, Param.MsgPort);
                 handler.OnNotification = new Action<string, string>(NotificationFunc);
                 handler.OnQuit = new Action<string>(QuitFunc);
             }

@@ -43,9 +43,9 @@ namespace CYSAVEX.TCPNetty.SDK
         IList<string> OnlineList();
     }
 
-    public static class TCPHettyFactory
+    public static class TCPNettyFactory
     {
-        public static ITCPNettyHandler CreateHettyHandler(string host, int port)
+        public static ITCPNettyHandler CreateNettyHandler(string host, int port)
         {
             return new TCPNettyHandler(host, port);
         }
